@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FrameBGData  {
+	public int FrameID;
+	public int BGNum;
+	public int BGIndex;
+
+	public FrameBGData()
+	{
+	}
+}
