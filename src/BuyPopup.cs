@@ -78,9 +78,9 @@ public class BuyPopup : MonoBehaviour {
 	private void GetItemSet()
 	{
 		int atlasIndex = 0;
-		if(ShopSc.Instance.BtnState == ShopSc.BtnName.Box)
+		if(ShopSc.Instance.BtnState == ShopSc.BtnName.BOX)
 		{
-			if(ShopSc.Instance.BoxType == ShopSc.BOXTYPE.NORMAL)
+			if(ShopSc.Instance.BoxType == ShopSc.BOXTYPE.BOX)
 			{
 				Type = 0;
 				ID = ShopSc.Instance.BuyBoxID;
@@ -203,7 +203,7 @@ public class BuyPopup : MonoBehaviour {
 
 			// In the coin tab the goods cost jewels, so the jewel icon shows. In the A_Heart tab
 			// the price is real money, so the cash icon shows.
-			if(GameSceneScript.Instance.CoinTapState == GameSceneScript.CoinTapName.COIN)
+			if(GameSceneScript.Instance.CoinTapState == GameSceneScript.CoinTapName.BOX)
 			{
 				ItemImage.gameObject.transform.localPosition = new Vector3(0, 71, 0);
 				ItemImage.width = 301;
@@ -263,7 +263,7 @@ public class BuyPopup : MonoBehaviour {
 
 		if(Type == 0)
 		{
-			if(ShopSc.Instance.BoxType == ShopSc.BOXTYPE.NORMAL)
+			if(ShopSc.Instance.BoxType == ShopSc.BOXTYPE.BOX)
 			{
 				if(boxData.GoodsType == 0)
 				{
@@ -396,7 +396,7 @@ public class BuyPopup : MonoBehaviour {
 		{
 			// In the coin tab the entry is an exchange: data.Cost jewels are spent, and
 			// data.GetGoods coins are added to both the balance and the cumulative coin total.
-			if(GameSceneScript.Instance.CoinTapState == GameSceneScript.CoinTapName.COIN)
+			if(GameSceneScript.Instance.CoinTapState == GameSceneScript.CoinTapName.BOX)
 			{
 				ShopData data = DataReader.Instance.GetShopData(ID);
 				if(UserData.Jewel >= data.Cost)

@@ -281,7 +281,7 @@ public class DataManager : MonoBehaviour {
             t.ClickTime = System.DateTime.MinValue;
             t.ClickCool = 0;
             UserData.BuffTimeList.Add(t);
-            UserData.ResultTimeList.Add(t);
+            UserData.ResultTimeList.Add(new UserData.SaveTime { ClickTime = System.DateTime.MinValue });
         }
     }
 
@@ -1390,7 +1390,7 @@ public class DataManager : MonoBehaviour {
         if (job.Employ)
         {
             System.TimeSpan checkTime = System.DateTime.Now - System.DateTime.Parse(job.JobStartTime);
-            float time = (checkTime.Days * 12f * 60f * 60f) + (checkTime.Hours * 60 * 60) + (checkTime.Minutes * 60) + (checkTime.Seconds);
+            float time = (checkTime.Days * 24f * 60f * 60f) + (checkTime.Hours * 60 * 60) + (checkTime.Minutes * 60) + (checkTime.Seconds);
 
             getBox = JobGetBoxValue(job) * ((int)time / job.dTime);
             int maxValue = JobGetMaxBox(job);
@@ -2227,7 +2227,7 @@ public class DataManager : MonoBehaviour {
             if (!string.IsNullOrEmpty(UserData.Job[i].JobStartTime) && UserData.Job[i].Employ)
             {
                 System.TimeSpan checkTime = System.DateTime.Now - System.DateTime.Parse(UserData.Job[i].JobStartTime);
-                float time = (checkTime.Days * 12f * 60f * 60f) + (checkTime.Hours * 60 * 60) + (checkTime.Minutes * 60) + (checkTime.Seconds);
+                float time = (checkTime.Days * 24f * 60f * 60f) + (checkTime.Hours * 60 * 60) + (checkTime.Minutes * 60) + (checkTime.Seconds);
 
                 float MaxTime = (float)JobGetMaxBox(UserData.Job[i]) / (float)JobGetBoxValue(UserData.Job[i]) * UserData.Job[i].dTime;
                 time = MaxTime - time;

@@ -37,7 +37,7 @@ public class ExceptionPopup : MonoBehaviour {
 		// another.
 		if(GameManager.mainScene == MainScene.Shop)
 		{
-			if(GameSceneScript.Instance.CoinTapState == GameSceneScript.CoinTapName.COIN)
+			if(GameSceneScript.Instance.CoinTapState == GameSceneScript.CoinTapName.BOX)
 			{
 				InfoText.text = UIString.StringData(109);
 			}

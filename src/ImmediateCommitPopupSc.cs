@@ -1,8 +1,8 @@
 /*
  * Asks whether to finish the current space phase at once and shows its cash price. On start it
  * copies MySpaceManagerSc's sMydata and, by its Build value (0 for collecting, 1 for building),
- * works out the price and wires the buttons. OK then calls the matching immediate-commit method on
- * MySpaceManagerSc and closes the popup.
+ * works out the price and wires the buttons. OK closes the popup, then calls the matching
+ * immediate-commit method on MySpaceManagerSc, whose shortage message then stays on screen.
  */
 using UnityEngine;
 
@@ -70,6 +70,7 @@ public class ImmediateCommitPopupSc : MonoBehaviour {
 
 	// 즉시확인창 확인버튼 클릭시 
 	void OkClick(GameObject obj) {
+		PopupControl.Instance.PopupDestroy();
 		if (sMydata.Build == 0) { // 수집완료시
 			// Build is checked again on OK rather than cached, so the action follows the sMydata
 			// read in SetInfo.
@@ -78,7 +79,6 @@ public class ImmediateCommitPopupSc : MonoBehaviour {
 		if (sMydata.Build == 1) { // 건설완료시
 			MySpaceManagerSc.Instance.BuildImmediateCommit();
 		}
-		PopupControl.Instance.PopupDestroy();
 	}
 	
 	// 즉시확인창 닫기버튼 클릭시

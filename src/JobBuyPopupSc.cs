@@ -31,7 +31,7 @@ public class JobBuyPopupSc : MonoBehaviour {
 		CharImage.spriteName = JobSc.Instance.SaveJobData.Image+"_0";
 		CharName.text = JobSc.Instance.SaveJobData.NickName;
 
-		if (JobSc.Instance.JobBuyType == JobSc.JOB_BUY_TYPE.EMPLOYMENT) {
+		if (JobSc.Instance.JobBuyType == JobSc.JOB_BUY_TYPE.CHARACTER) {
 			BuyGoods.text = JobSc.Instance.SaveJobData.BuySum.ToString("N0");
 			InfoText.text = "알바생을 고용 하시겠습니까?";
 			InfoText2.gameObject.SetActive(false);

@@ -549,11 +549,11 @@ public class MySpaceManagerSc : MonoBehaviour
 
     public void SetOpenBtn(int ID)
     {
-        UserData.SaveItemData uData = UserData.ItemDic[ID];
         int Count = 0;
 
         for (int i = 0; i < sMydata.data[sMydata.BuildPhase].item.Count; i++)
         {
+            UserData.SaveItemData uData = UserData.ItemDic[sMydata.data[sMydata.BuildPhase].item[i].Item_ID];
             if (uData.Count >= sMydata.data[sMydata.BuildPhase].item[i].Item_Count)
             {
                 Count++;
@@ -646,6 +646,17 @@ public class MySpaceManagerSc : MonoBehaviour
     }
     public void BuildImmediateCommit()
     {
+        int Price = sMydata.data[sMydata.BuildPhase].BuildPrice / 1000 -
+                        (int)Math.Floor((float)sMydata.BuildAccrueSum / 1000);
+        if (UserData.Jewel < Price)
+        {
+            GameSceneScript.Instance.CoinTapState = GameSceneScript.CoinTapName.A_Heart;
+            PopupControl.Instance.ExceptionPopup();
+            return;
+        }
+        UserData.Jewel -= Price;
+        GameSceneScript.Instance.EquipCoin();
+
         if (sMydata.BuildPhase >= sMydata.data.Count - 1)
         {
             sMydata.Build = 2;
@@ -670,8 +681,6 @@ public class MySpaceManagerSc : MonoBehaviour
 
         if (UserData.Jewel >= Price)
         {
-            UserData.Jewel -= Price;
-            GameSceneScript.Instance.EquipCoin();
             BuildBtnClick(null);
         }
         else

@@ -409,7 +409,7 @@ public class SideBarSc : MonoBehaviour
 
     public void SetBlock(bool isCheck)
     {
-
+        Block.SetActive(isCheck);
     }
 
     public void MySpeaceLockSetActive()

@@ -34,7 +34,7 @@ public class SoundManager : MonoBehaviour
         get{return UserData.SoundKey;}
         set
         {
-            UserData.SoundKey = value; DataManager.SaveSoundKey();
+            UserData.SoundKey = value; DataManager.SaveSoundKey(string.Empty);
         }
     }
 
@@ -43,7 +43,7 @@ public class SoundManager : MonoBehaviour
         get{return UserData.EffectKey;}
         set
         {
-            UserData.EffectKey = value; DataManager.SaveEffectKey();
+            UserData.EffectKey = value; DataManager.SaveEffectKey(string.Empty);
         }
     }
 

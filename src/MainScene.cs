@@ -1,0 +1,10 @@
+public enum MainScene
+{
+    Ingame,
+    Collection,
+    Mission,
+    Shop,
+    Job,
+    MySpace,
+    Promote,
+}

@@ -1,0 +1,4 @@
+public enum Mission_onedayid
+{
+    JoboxRecieveCount = 6,
+}

@@ -1,0 +1,6 @@
+public enum State
+{
+    Base_GetItem,
+    Select_GetItem,
+    Select_StoreItem,
+}

@@ -1,0 +1,5 @@
+public enum TimeType
+{
+    GetBuff,
+    GetResult,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIIndex : MonoBehaviour
+{
+    public int ID;
+}

@@ -1,0 +1,38 @@
+// Runs the game as the README starts it, one process per start, with its own PlayerPrefs and saved-game files,
+// feeding commands on standard input and returning what it printed.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+public sealed class GameRun : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	public string PrefsFile { get { return Path.Combine(dir, "PlayerPrefs.txt"); } }
+	public string Seed = "1";
+
+	public GameRun() { Directory.CreateDirectory(dir); }
+
+	public string Start(params string[] commands)
+	{
+		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Game.dll"))
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+			WorkingDirectory = dir, UseShellExecute = false,
+		};
+		psi.Environment["PLAYERPREFS_FILE"] = PrefsFile;
+		psi.Environment["PLAYGAMES_SAVE_FILE"] = Path.Combine(dir, "SavedGame.bin");
+		psi.Environment["RANDOM_SEED"] = Seed;
+		using (Process p = Process.Start(psi))
+		{
+			var err = p.StandardError.ReadToEndAsync();
+			p.StandardInput.Write(string.Join("\n", commands) + "\n");
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(output); }
+			err.Wait();
+			return output;
+		}
+	}
+
+	public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+}
