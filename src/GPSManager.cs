@@ -80,6 +80,12 @@ public class GPSManager : MonoBehaviour
     {
         PlayGames.WriteSavedGame(SaveData);
 
+        Invoke("SaveEnd", 0f);
+    }
+
+    // 저장 완료 후 옵션팝업 안내 레이블 숨기기
+    void SaveEnd()
+    {
         if (OptionPopup.Instance != null)
             OptionPopup.Instance.ActiveLabel();
     }

@@ -79,7 +79,6 @@ namespace UnityEngine
 		internal bool asset, keep, fromPrefab, active = true;
 		readonly Transform tr;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
@@ -93,7 +92,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag = "Untagged";
+		internal string tag = "Untagged";
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !asset && ((object)tr.p == null || tr.p.go.activeInHierarchy); } }
 
@@ -106,7 +105,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in comps) if (!c.placeholder && type.IsInstanceOfType(c)) return c;
 			return Placeholder(type, 0);
@@ -136,7 +135,7 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			Component c = comps.Find(x => x.placeholder && x.GetType() == type);
 			if ((object)c != null) { comps.Remove(c); c.placeholder = false; }

@@ -14,7 +14,7 @@ namespace UnityEngine
 
 	public static class Player
 	{
-		public const float Step = 0.02f;
+		internal const float Step = 0.02f;
 		internal static readonly List<GameObject> objs = new List<GameObject>();
 		internal static readonly List<Component> all = new List<Component>();
 		static readonly List<Object> doomed = new List<Object>();
@@ -54,7 +54,7 @@ namespace UnityEngine
 				Safe(build);
 				Frame();
 				string line;
-				while (!quit && (line = input.ReadLine()) != null) Host.Command(line);
+				while (!quit && (line = input.ReadLine()) != null) Safe(() => Host.Command(line));
 			}
 			finally { output.Flush(); Player.output = old; }
 		}
@@ -94,7 +94,10 @@ namespace UnityEngine
 					if (!iv.Key.owner.destroyed) Call(iv.Key.owner, iv.Value, false, null);
 				}
 			n = all.Count;
-			for (int i = 0; i < n; i++) if (all[i] is ITick && all[i].started && Ready(all[i])) ((ITick)all[i]).Tick();
+			for (int i = 0; i < n; i++)
+				if (all[i] is ITick && all[i].started && Ready(all[i]))
+					try { ((ITick)all[i]).Tick(); }
+					catch (Exception x) { Report(x); }
 			EndOfFrame();
 		}
 
@@ -184,7 +187,7 @@ namespace UnityEngine
 
 		internal static void SetParent(Transform t, Transform parent)
 		{
-			if (t.p == parent) return;
+			if ((object)t.p == parent) return;
 			bool was = t.go.activeInHierarchy;
 			Vector3 w = t.position;
 			if ((object)t.p != null) t.p.kids.Remove(t);
@@ -199,7 +202,7 @@ namespace UnityEngine
 		static void SetAsset(GameObject g, bool asset)
 		{
 			g.asset = asset;
-			if (asset) { objs.Remove(g); all.RemoveAll(c => c.go == g); }
+			if (asset) { objs.Remove(g); all.RemoveAll(c => ReferenceEquals(c.go, g)); }
 			else { objs.Add(g); foreach (Component c in g.comps) if (!c.placeholder) all.Add(c); }
 			foreach (Transform t in g.transform.kids) SetAsset(t.go, asset);
 		}
@@ -349,13 +352,13 @@ namespace UnityEngine
 		// ---- what the unwritten scenes held: public Unity-object fields still null get a child (or a blank asset)
 		static void Fill(Component c)
 		{
-			if (fillDepth >= 6) return;
+			if (fillDepth >= 6 || c.GetType().Assembly == typeof(Player).Assembly) return;
 			fillDepth++;
 			try
 			{
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				{
-					if (f.DeclaringType.Assembly == typeof(Player).Assembly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
+					if (f.IsInitOnly) continue;
 					Type t = f.FieldType;
 					if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()))
 					{

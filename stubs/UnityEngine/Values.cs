@@ -92,7 +92,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Player.Step; } }
-		public static float time { get { return (float)Player.clock; } }
 		public static float timeSinceLevelLoad { get { return (float)(Player.clock - Player.levelStart); } }
 	}
 
