@@ -79,7 +79,19 @@ public static class GameStart
 		control.PromoteWindow = Window<PromoteSc>();
 		menu.SetActive(true);
 
-		Add<GameSceneScript>();
+		GameSceneScript game = Add<GameSceneScript>();
+		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
+		Children(game.DamageFont, 5);
+	}
+
+	static void Children(GameObject parent, int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			GameObject child = new GameObject(i.ToString());
+			child.transform.parent = parent.transform;
+			child.AddComponent<UISprite>();
+		}
 	}
 
 	static T Add<T>() where T : Component

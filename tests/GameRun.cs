@@ -3,6 +3,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 public sealed class GameRun : IDisposable
 {
@@ -32,6 +34,19 @@ public sealed class GameRun : IDisposable
 			err.Wait();
 			return output;
 		}
+	}
+
+	// The n-th `screen` of a run's output (from 0; -1 is the last).
+	public static string Screen(string output, int n)
+	{
+		string[] screens = output.Split("> screen\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+		return screens[n < 0 ? screens.Length + n : n];
+	}
+
+	public static string Label(string screen, string path)
+	{
+		Match m = Regex.Match(screen, "^label " + Regex.Escape(path) + " = (.*)$", RegexOptions.Multiline);
+		return m.Success ? m.Groups[1].Value : null;
 	}
 
 	public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
