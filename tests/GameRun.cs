@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 
 public sealed class GameRun : IDisposable
@@ -34,6 +35,21 @@ public sealed class GameRun : IDisposable
 			err.Wait();
 			return output;
 		}
+	}
+
+	// Changes one value the game saved (a BinaryFormatter blob in the PlayerPrefs file) while the game is
+	// closed, as when the phone's clock has moved on since the last start.
+	public void EditSave<T>(string key, Action<T> edit)
+	{
+		string[] lines = File.ReadAllLines(PrefsFile);
+		int i = Array.FindIndex(lines, l => l.StartsWith(key + "\t"));
+		var formatter = new BinaryFormatter();
+		T value = (T)formatter.Deserialize(new MemoryStream(Convert.FromBase64String(lines[i].Substring(key.Length + 1))));
+		edit(value);
+		var stream = new MemoryStream();
+		formatter.Serialize(stream, value);
+		lines[i] = key + "\t" + Convert.ToBase64String(stream.ToArray());
+		File.WriteAllLines(PrefsFile, lines);
 	}
 
 	// The n-th `screen` of a run's output (from 0; -1 is the last).
