@@ -78,6 +78,8 @@ public static class GameStart
 		control.MySpaceWindow = Window<MySpaceManagerSc>();
 		control.PromoteWindow = Window<PromoteSc>();
 		menu.SetActive(true);
+		// The credits are a hidden child of the menu until CreditMove shows them; a tap on them hides them.
+		control.Credit.SetActive(false);
 
 		GameSceneScript game = Add<GameSceneScript>();
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
