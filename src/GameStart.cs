@@ -44,6 +44,35 @@ public static class GameStart
 		Popup("ImmediateCommitPopup", typeof(ImmediateCommitPopupSc));
 		Popup("AdvertisingPopup", typeof(AdvertisingPopupSc));
 		Popup("BGChangePopup");
+		ShopPrefabs();
+	}
+
+	// What the shop's popup prefabs held.
+	static void ShopPrefabs()
+	{
+		// BuyPopup.OkClick asks the OK button's CashStoreScripts for the real-money packs.
+		BuyPopup buy = Prefab<BuyPopup>("BuyPopup");
+		buy.OkBtn = PrefabChild<CashStoreScripts>(buy, "OkBtn").gameObject;
+		// In the shop SetPopupUI writes only the hearts message and keeps the label's own text, for coins.
+		ExceptionPopup exception = Prefab<ExceptionPopup>("ExceptionPopup");
+		exception.InfoText = PrefabChild<UILabel>(exception, "InfoText");
+		exception.InfoText.text = UIString.StringData(104);
+		// The count field took digits only; Update parses it every frame.
+		EtcItemBuyPopupSc etc = Prefab<EtcItemBuyPopupSc>("EtcItemBuyPopup");
+		etc.CountInput = PrefabChild<UIInput>(etc, "CountInput");
+		etc.CountInput.validation = UIInput.Validation.Integer;
+	}
+
+	static T Prefab<T>(string name) where T : Component
+	{
+		return ((GameObject)Resources.Load("Prefab/PopupPrefab/" + name)).GetComponent<T>();
+	}
+
+	static T PrefabChild<T>(Component prefab, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = prefab.transform;
+		return child.AddComponent<T>();
 	}
 
 	static GameObject Popup(string name, params Type[] scripts)
@@ -74,6 +103,7 @@ public static class GameStart
 		control.CollectionWindow = Window<CollectionSc>();
 		control.MissionWindow = Window<MissionSc>();
 		control.ShopWindow = Window<ShopSc>();
+		Shop(control.ShopWindow.GetComponent<ShopSc>());
 		control.JobWindow = Window<JobSc>();
 		control.MySpaceWindow = Window<MySpaceManagerSc>();
 		control.PromoteWindow = Window<PromoteSc>();
@@ -82,6 +112,19 @@ public static class GameStart
 		GameSceneScript game = Add<GameSceneScript>();
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
+	}
+
+	// The shop's tab buttons, named as ShopClick and the sub-tab clicks tell them apart; TapSet reaches the
+	// four tabs' labels as the children of ShopWindow/TapMenu.
+	static void Shop(ShopSc shop)
+	{
+		Transform t = shop.transform;
+		shop.ShopWindow = t.FindChild("ShopWindow").gameObject;
+		string[] tabs = { "Box", "Implement", "Etc", "Goods" };
+		for (int i = 0; i < 4; i++)
+			shop.TapBtn[i] = t.FindChild("ShopWindow/TapMenu/" + tabs[i]).gameObject;
+		shop.Box_TapBtn = new[] { t.FindChild("Box_TapBtn/Box").gameObject, t.FindChild("Box_TapBtn/PromoteBox").gameObject };
+		shop.Coin_TapBtn = new[] { t.FindChild("Coin_TapBtn/Box").gameObject, t.FindChild("Coin_TapBtn/A_Heart").gameObject };
 	}
 
 	static void Children(GameObject parent, int count)

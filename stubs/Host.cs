@@ -69,7 +69,7 @@ internal static class Host
 		string path = sp < 0 ? rest.Trim() : rest.Substring(0, sp);
 		GameObject g = Find(path);
 		if ((object)g == null) { Player.Print("type: no object at " + path); return; }
-		g.GetComponent<UIInput>().value = sp < 0 ? "" : rest.Substring(sp + 1);
+		g.GetComponent<UIInput>().Type(sp < 0 ? "" : rest.Substring(sp + 1));
 		Player.Frame();
 	}
 

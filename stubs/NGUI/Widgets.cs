@@ -28,7 +28,22 @@ public class UIGrid : MonoBehaviour
 public class UIScrollView : MonoBehaviour { }
 public class UIDragScrollView : MonoBehaviour { public UIScrollView scrollView; }
 public class SpringPanel : MonoBehaviour { public Vector3 target; }
-public class UIInput : MonoBehaviour { public string value = ""; }
+public class UIInput : MonoBehaviour
+{
+	public enum Validation { None, Integer }
+	public string value = "";
+	public Validation validation = Validation.None;
+
+	// Typed text, as NGUI's Insert takes keys: a character the validation refuses is dropped
+	// (Integer: digits, and a minus sign first).
+	internal void Type(string text)
+	{
+		string v = "";
+		foreach (char ch in text)
+			if (validation == Validation.None || (ch >= '0' && ch <= '9') || (ch == '-' && v.Length == 0)) v += ch;
+		value = v;
+	}
+}
 public class UIPlaySound : MonoBehaviour { public AudioClip audioClip; public float volume = 1f; }
 
 public class UIButtonMessage : MonoBehaviour
