@@ -32,7 +32,7 @@ public class ExceptionPopup : MonoBehaviour {
 	
 	public void SetPopupUI()
 	{
-		// In the Shop scene only the COIN tab sets a message, so any other tab keeps the text
+		// In the Shop scene only the coin tab (BOX) sets a message, so any other tab keeps the text
 		// InfoText already had. In other scenes, A_Heart gets one message and every other tab gets
 		// another.
 		if(GameManager.mainScene == MainScene.Shop)
