@@ -28,6 +28,8 @@ public class AutoEnchantPopupSc : MonoBehaviour {
 		int cost = (int)DataManager.AutoInfo(3, UserData.AutoLevel);
 		if (cost > UserData.Coin)
 		{
+			// 코인 부족 문구 (JobSc처럼 BOX)
+			GameSceneScript.Instance.CoinTapState = GameSceneScript.CoinTapName.BOX;
 			PopupControl.Instance.PopupDestroy();
 			PopupControl.Instance.ExceptionPopup();
 			return;
