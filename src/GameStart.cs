@@ -114,13 +114,12 @@ public static class GameStart
 		GameSceneScript game = Add<GameSceneScript>();
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
-		SlotValues(control.ShopWindow.GetComponent<ShopSc>(), game);
+		SlotValues(game);
 		MenuValues(control.MissionWindow.GetComponent<MissionSc>(), control.MySpaceWindow.GetComponent<MySpaceManagerSc>());
 	}
 
-	// Values the in-game slots and the shop window held (tool, extra box, auto items). An inactive window's
-	// fields are filled only when it first opens, so what its code needs earlier is made here.
-	static void SlotValues(ShopSc shop, GameSceneScript game)
+	// Values the in-game slots held (tool, auto items).
+	static void SlotValues(GameSceneScript game)
 	{
 		// The equip button's label held the equipped state: the start always equips a saved tool again.
 		game.EquipBtn.transform.FindChild("EquipLabel").gameObject.AddComponent<UILabel>().text = "장착해제";
@@ -129,15 +128,6 @@ public static class GameStart
 		for (int i = 0; i < icons.Length; i++)
 			game.AutoIcon[i].name = icons[i];
 
-		// The tab buttons were TapMenu's children (TapSet reads GetChild(i)), named as ShopClick compares them.
-		shop.ShopWindow = shop.transform.FindChild("ShopWindow").gameObject;
-		string[] tabs = { "Box", "Implement", "Etc", "Goods" };
-		for (int i = 0; i < tabs.Length; i++)
-		{
-			shop.TapBtn[i] = new GameObject(tabs[i]);
-			shop.TapBtn[i].transform.parent = shop.ShopWindow.transform.FindChild("TapMenu");
-			shop.TapBtn[i].AddComponent<UISprite>();
-		}
 	}
 
 	// Values the side menu's screens held.
