@@ -76,12 +76,46 @@ public static class GameStart
 		control.ShopWindow = Window<ShopSc>();
 		control.JobWindow = Window<JobSc>();
 		control.MySpaceWindow = Window<MySpaceManagerSc>();
+		MySpacePrefabs(control.MySpaceWindow.GetComponent<MySpaceManagerSc>());
 		control.PromoteWindow = Window<PromoteSc>();
 		menu.SetActive(true);
 
 		GameSceneScript game = Add<GameSceneScript>();
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
+	}
+
+	// What My Space's prefabs held for its code to run.
+	static void MySpacePrefabs(MySpaceManagerSc space)
+	{
+		// An item in the list is tapped on its own root, whose name SetInstallItem reads as the item ID.
+		space.ItemPrefab = Child(space.gameObject, "ItemPrefab");
+		MySpaceItemPrefabSc item = space.ItemPrefab.AddComponent<MySpaceItemPrefabSc>();
+		item.ItemBtn = space.ItemPrefab.AddComponent<UIButtonMessage>();
+		// Its "Select" highlight is off until the item is picked (SetInstallItem toggles it).
+		item.SelectSprite = Child(space.ItemPrefab, "Select").AddComponent<UISprite>();
+		item.SelectSprite.enabled = false;
+		// A room slot starts empty: SetInfo parses both halves of ID.
+		space.SpacePrefab = Child(space.gameObject, "SpacePrefab");
+		space.SpacePrefab.AddComponent<MySpaceItemSc>().ID = new string[] { "0", "0" };
+		space.SpaceBgPrefab = Child(space.gameObject, "SpaceBgPrefab");
+		space.SpaceBgPrefab.AddComponent<MySpaceItemSc>().ID = new string[] { "0", "0" };
+		// Nothing is selected when the screen opens: a destroyed object compares equal to null, as an empty field.
+		space.SelectItem = space.SpaceSelectItem = new GameObject("None");
+		UnityEngine.Object.Destroy(space.SelectItem);
+		// The coin font shows up to five digits: CreateEffect sets GetChild(0..5).
+		space.CoinFontPrefab = Child(space.gameObject, "CoinFontPrefab");
+		Children(space.CoinFontPrefab, 6);
+		// The builder on the progress bar is animated by its MySpaceChar, from the window's OnEnable on.
+		space.BuildProgressChar = Child(space.gameObject, "BuildProgressChar").transform;
+		space.BuildProgressChar.gameObject.AddComponent<MySpaceChar>().Image = Child(space.BuildProgressChar.gameObject, "Image").AddComponent<UISprite>();
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
 	}
 
 	static void Children(GameObject parent, int count)

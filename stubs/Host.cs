@@ -32,7 +32,8 @@ internal static class Host
 		foreach (Transform t in g.transform.kids.ToArray()) yield return t.go;
 	}
 
-	// Names from the root, '/' between them; of several objects with one name, the first active one.
+	// Names from the root, '/' between them; of several objects with one name, the first active one,
+	// or with "#N" after the name the N-th of them (from 0), as a finger picks one of like slots.
 	internal static GameObject Find(string path)
 	{
 		string[] parts = path.Split('/');
@@ -41,9 +42,12 @@ internal static class Host
 
 	static GameObject Walk(IEnumerable<GameObject> level, string[] parts, int i, bool active)
 	{
+		string name = parts[i];
+		int hash = name.LastIndexOf('#'), n = -1, k = 0;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash); else n = -1;
 		foreach (GameObject g in level)
 		{
-			if (g.name != parts[i] || (active && !g.activeSelf)) continue;
+			if (g.name != name || (n >= 0 && k++ != n) || (active && !g.activeSelf)) continue;
 			GameObject r = i == parts.Length - 1 ? g : Walk(Kids(g), parts, i + 1, active);
 			if ((object)r != null) return r;
 		}
