@@ -52,27 +52,20 @@ public static class GameStart
 	{
 		// BuyPopup.OkClick asks the OK button's CashStoreScripts for the real-money packs.
 		BuyPopup buy = Prefab<BuyPopup>("BuyPopup");
-		buy.OkBtn = PrefabChild<CashStoreScripts>(buy, "OkBtn").gameObject;
+		buy.OkBtn = Child(buy.gameObject, "OkBtn").AddComponent<CashStoreScripts>().gameObject;
 		// In the shop SetPopupUI writes only the hearts message and keeps the label's own text, for coins.
 		ExceptionPopup exception = Prefab<ExceptionPopup>("ExceptionPopup");
-		exception.InfoText = PrefabChild<UILabel>(exception, "InfoText");
+		exception.InfoText = Child(exception.gameObject, "InfoText").AddComponent<UILabel>();
 		exception.InfoText.text = UIString.StringData(104);
 		// The count field took digits only; Update parses it every frame.
 		EtcItemBuyPopupSc etc = Prefab<EtcItemBuyPopupSc>("EtcItemBuyPopup");
-		etc.CountInput = PrefabChild<UIInput>(etc, "CountInput");
+		etc.CountInput = Child(etc.gameObject, "CountInput").AddComponent<UIInput>();
 		etc.CountInput.validation = UIInput.Validation.Integer;
 	}
 
 	static T Prefab<T>(string name) where T : Component
 	{
 		return ((GameObject)Resources.Load("Prefab/PopupPrefab/" + name)).GetComponent<T>();
-	}
-
-	static T PrefabChild<T>(Component prefab, string name) where T : Component
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = prefab.transform;
-		return child.AddComponent<T>();
 	}
 
 	static GameObject Popup(string name, params Type[] scripts)
@@ -116,7 +109,7 @@ public static class GameStart
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
 		SlotValues(game);
-		MenuValues(control.MissionWindow.GetComponent<MissionSc>(), control.MySpaceWindow.GetComponent<MySpaceManagerSc>());
+		MissionValues(control.MissionWindow.GetComponent<MissionSc>());
 	}
 
 	// Values the in-game slots held (tool, auto items).
@@ -128,22 +121,13 @@ public static class GameStart
 		string[] icons = { "box_icon", "collect_icon", "tool_icon" };
 		for (int i = 0; i < icons.Length; i++)
 			game.AutoIcon[i].name = icons[i];
-
 	}
 
-	// Values the side menu's screens held.
-	static void MenuValues(MissionSc mission, MySpaceManagerSc mySpace)
+	// The mission row prefab carried MissionPrefabSc (SetOneDayMissionList calls its OneDaySetInfo).
+	static void MissionValues(MissionSc mission)
 	{
-		// The mission row prefab carried MissionPrefabSc (SetOneDayMissionList calls its OneDaySetInfo).
-		mission.MissionPrefab = new GameObject("MissionPrefab");
-		mission.MissionPrefab.transform.parent = mission.transform;
+		mission.MissionPrefab = Child(mission.gameObject, "MissionPrefab");
 		mission.MissionPrefab.AddComponent<MissionPrefabSc>();
-		// The building progress figure carried MySpaceChar (SetInfoBuildTool starts its AniPlay).
-		mySpace.BuildProgressChar = new GameObject("BuildProgressChar").transform;
-		mySpace.BuildProgressChar.parent = mySpace.transform;
-		MySpaceChar figure = mySpace.BuildProgressChar.gameObject.AddComponent<MySpaceChar>();
-		figure.Image = new GameObject("Image").AddComponent<UISprite>();
-		figure.Image.transform.parent = figure.transform;
 	}
 
 	// The shop's tab buttons, named as ShopClick and the sub-tab clicks tell them apart; TapSet reaches the
@@ -196,9 +180,7 @@ public static class GameStart
 	{
 		for (int i = 0; i < count; i++)
 		{
-			GameObject child = new GameObject(i.ToString());
-			child.transform.parent = parent.transform;
-			child.AddComponent<UISprite>();
+			Child(parent, i.ToString()).AddComponent<UISprite>();
 		}
 	}
 
