@@ -82,6 +82,25 @@ public static class GameStart
 		GameSceneScript game = Add<GameSceneScript>();
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
+		Screens(game, control);
+	}
+
+	static void Screens(GameSceneScript game, MenuControl control)
+	{
+		// The four promote equip slots carried a PromoteItemSlotSc with their index and item type (1-4: L, F, T, R).
+		for (int i = 0; i < 4; i++)
+		{
+			PromoteItemSlotSc slot = game.PromoteEquipSlotList[i].AddComponent<PromoteItemSlotSc>();
+			slot.index = i;
+			slot.Type = i + 1;
+		}
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
 	}
 
 	static void Children(GameObject parent, int count)

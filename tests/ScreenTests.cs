@@ -1,0 +1,107 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The side bar's screens: Promote (J20), Part-timers (J21), Missions (J22).
+public class ScreenTests
+{
+	const string Story = "tap PopupControl/POPUP_ROUTE/StroyPopup/CloseBtn";
+	const string Attendance = "tap PopupControl/POPUP_ROUTE/AttendancePopup/OKBtn";
+	const string Notice = "tap PopupControl/POPUP_ROUTE/AdvertisingPopup/CloseBtn";
+	const string Box = "tap GameSceneScript/TouchBtn";
+	const string Ok = "tap PopupControl/POPUP_ROUTE/JobBuyPopup/OkBtn";
+	const string Daily = "MissionSc/MissionObj[0]/OneDayScrollGrid/";
+	const string Feats = "MissionSc/MissionObj[1]/FeatScrollGrid/";
+
+	static GameRun NewPlayer()
+	{
+		var game = new GameRun();
+		game.Start(Story, Attendance, "quit");
+		return game;
+	}
+
+	static void SetMoney(GameRun game, int coins, int hearts)
+	{
+		game.EditSave<Hashtable>("OwnBoxCount", t => t["Coin"] = coins);
+		string[] lines = File.ReadAllLines(game.PrefsFile);
+		lines[Array.FindIndex(lines, l => l.StartsWith("Jewel\t"))] = "Jewel\t" + hearts;
+		File.WriteAllLines(game.PrefsFile, lines);
+	}
+
+	// Part-timer `id` hired and at work since `ago` before now.
+	static void Hired(GameRun game, int id, TimeSpan ago)
+	{
+		game.EditSave<List<UserData.SaveJob>>("Job", jobs =>
+		{
+			UserData.SaveJob job = jobs.First(j => j.ID == id);
+			job.Employ = true;
+			job.JobStartTime = (DateTime.Now - ago).ToString();
+		});
+	}
+
+	static int Notification(string output)
+	{
+		return int.Parse(Regex.Match(output, @"notification scheduled: .* \| in (\d+) s").Groups[1].Value);
+	}
+
+	[Fact]
+	public void PromoteTapsLevelUpForCoinsHandOutAnItemThatGoesInItsSlot()
+	{
+		using (GameRun game = NewPlayer())
+		{
+			SetMoney(game, 700, 10);
+			game.EditSave<List<UserData.SaveBoxLevel>>("BoxLavel", b => { b[0].BoxLevel = 4; b[0].TouchCount = 39; });
+			string run = game.Start(Notice, "tap SideBarSc/PromoteBtn", "wait 2", "tap PromoteSc/ItemBtn", "wait 1", "screen",
+				"tap PromoteSc/ItemBtn", Box, "screen", "tap GameSceneScript/PromoteLavelBtn", "screen",
+				"tap PopupControl/POPUP_ROUTE/PromoteItemPopup/OkBtn", "tap PromoteSc/ItemBtn", "wait 1",
+				"tap PromoteSc/BoxItemGrid/7000", "tap GameSceneScript/PromoteEquipSlotList[1]",
+				"tap GameSceneScript/PromoteEquipSlotList[0]", "screen", "quit");
+			string lv4 = GameRun.Screen(run, 0), full = GameRun.Screen(run, 1), up = GameRun.Screen(run, 2), slots = GameRun.Screen(run, 3);
+			Assert.Equal("Lv.4", GameRun.Label(lv4, "GameSceneScript/Promote_Level"));
+			Assert.Equal("1.00%", GameRun.Label(lv4, "PromoteSc/Info/bTouchCount"));
+			Assert.Equal("40/40", GameRun.Label(full, "GameSceneScript/PromoteExp/Exp/Label"));
+			Assert.Equal("x400", GameRun.Label(full, "GameSceneScript/PromoteLavelBtn/Label_on"));
+			Assert.Contains("popup: PromoteItemPopup", up);
+			Assert.Equal("작은 리본", GameRun.Label(up, "PopupControl/POPUP_ROUTE/PromoteItemPopup/Name"));
+			Assert.Equal("300", GameRun.Label(up, "SideBarSc/CoinCount"));
+			Assert.Equal("Lv.5", GameRun.Label(up, "GameSceneScript/Promote_Level"));
+			Assert.Equal("0/50", GameRun.Label(up, "GameSceneScript/PromoteExp/Exp/Label"));
+			Assert.Equal("Lv.10", GameRun.Label(up, "PromoteSc/Next/Level"));
+			Assert.Equal("2.00%", GameRun.Label(slots, "PromoteSc/Info/bTouchCount"));
+			Assert.Contains("sprite GameSceneScript/PromoteEquipSlotList[0]/Item = pitem_7000", slots);
+			Assert.Contains("sprite GameSceneScript/BoxPromoteImage[0] = pitem_7000", slots);
+			Assert.DoesNotContain("PromoteEquipSlotList[1]/Item", slots);
+			Assert.DoesNotContain("exception:", run);
+
+			string next = game.Start(Notice, "tap SideBarSc/PromoteBtn", "wait 2", "tap PromoteSc/ItemBtn", "wait 1", "screen",
+				"tap GameSceneScript/PromoteEquipSlotList[0]", "screen", "quit");
+			Assert.Contains("sprite GameSceneScript/BoxPromoteImage[0] = pitem_7000", GameRun.Screen(next, 0));
+			Assert.DoesNotContain("BoxPromoteImage[0]", GameRun.Screen(next, 1));
+			Assert.DoesNotContain("PromoteEquipSlotList[0]/Item", GameRun.Screen(next, 1));
+			Assert.DoesNotContain("exception:", next);
+		}
+	}
+
+	[Fact]
+	public void PromoteLevelUpNeedsFullExperienceAndEnoughCoins()
+	{
+		using (GameRun game = NewPlayer())
+		{
+			SetMoney(game, 399, 10);
+			game.EditSave<List<UserData.SaveBoxLevel>>("BoxLavel", b => { b[0].BoxLevel = 4; b[0].TouchCount = 38; });
+			string run = game.Start(Notice, "tap SideBarSc/PromoteBtn", "wait 2", "tap GameSceneScript/PromoteLavelBtn",
+				Box, Box, Box, "tap GameSceneScript/PromoteLavelBtn", "screen", "quit");
+			Assert.Contains("PromoteLavelBtn has its collider disabled", run);
+			string screen = GameRun.Screen(run, 0);
+			Assert.Contains("popup: ExceptionPopup", screen);
+			Assert.Equal("40/40", GameRun.Label(screen, "GameSceneScript/PromoteExp/Exp/Label"));
+			Assert.Equal("Lv.4", GameRun.Label(screen, "GameSceneScript/Promote_Level"));
+			Assert.Equal("399", GameRun.Label(screen, "SideBarSc/CoinCount"));
+			Assert.DoesNotContain("exception:", run);
+		}
+	}
+}
