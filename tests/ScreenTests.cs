@@ -104,4 +104,60 @@ public class ScreenTests
 			Assert.DoesNotContain("exception:", run);
 		}
 	}
+
+	[Fact]
+	public void PartTimersAreHiredLevelledUpPaidAndBankedWithAReminderOnQuit()
+	{
+		using (GameRun game = NewPlayer())
+		{
+			SetMoney(game, 1600, 30);
+			string run = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2",
+				"tap JobSc/Job[0]/Info/1", Ok, "wait 5", "tap JobSc/Job[2]/Info/3", Ok, "wait 5",
+				"tap JobSc/Job[0]/Info/1", "tap JobSc/Job[0]/1", Ok, "tap JobSc/Job[1]/Info/2", Ok, "screen", "quit");
+			string screen = GameRun.Screen(run, 0);
+			Assert.Contains("popup: ExceptionPopup", screen);
+			Assert.Equal("0", GameRun.Label(screen, "SideBarSc/CoinCount"));
+			Assert.Equal("10", GameRun.Label(screen, "SideBarSc/A_HeartCount"));
+			Assert.Equal("Lv.2", GameRun.Label(screen, "JobSc/Job[0]/Info/Lv"));
+			Assert.Equal("100", GameRun.Label(screen, "JobSc/Job[0]/Info/MaxGetBox"));
+			Assert.Contains("sprite JobSc/Job[0]/1/Sprite = bankbook_on", screen);
+			Assert.Equal("레벨업", GameRun.Label(screen, "JobSc/Job[2]/Info/3/OnLabel"));
+			Assert.Equal("고용", GameRun.Label(screen, "JobSc/Job[1]/Info/2/OnLabel"));
+			Assert.InRange(Notification(run), 280, 300);
+			Assert.DoesNotContain("exception:", run);
+
+			game.EditSave<List<UserData.SaveJob>>("Job", jobs =>
+			{
+				jobs[0].JobStartTime = DateTime.Now.AddSeconds(-1000).ToString();
+				jobs[2].JobStartTime = DateTime.Now.AddSeconds(-95).ToString();
+			});
+			game.EditSave<Hashtable>("UserPushKey", t => t["PushKey"] = 0);
+			string back = game.Start("screen", "tap PopupControl/POPUP_ROUTE/JoinGetBoxPopup/OkBtn", "tap SideBarSc/JobBtn", "wait 2",
+				"tap JobSc/Job[2]", "screen", "quit");
+			Assert.Contains("popup: JoinGetBoxPopup", GameRun.Screen(back, 0));
+			Assert.Equal("100", GameRun.Label(GameRun.Screen(back, 0), "PopupControl/POPUP_ROUTE/JoinGetBoxPopup/CashLabel"));
+			Assert.Equal("x60", GameRun.Label(GameRun.Screen(back, 1), "JobSc/Job[2]/GetBoxAni/GetBox"));
+			Assert.Equal("160", GameRun.Label(GameRun.Screen(back, 1), "SideBarSc/CoinCount"));
+			Assert.DoesNotContain("notification scheduled", back);
+			Assert.DoesNotContain("exception:", back);
+		}
+	}
+
+	// A day away counts 24 hours, in the pay and in the reminder as on the part-timer's own clock
+	// (part-timer 4 fills its 500 coins in 30 hours).
+	[Fact]
+	public void ADayAwayCountsTwentyFourHours()
+	{
+		using (GameRun game = NewPlayer())
+		{
+			Hired(game, 4, TimeSpan.FromDays(1));
+			string run = game.Start("quit");
+			Assert.InRange(Notification(run), 21500, 21600);
+
+			Hired(game, 4, TimeSpan.FromHours(30));
+			string paid = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[3]", "screen", "quit");
+			Assert.Equal("x500", GameRun.Label(GameRun.Screen(paid, 0), "JobSc/Job[3]/GetBoxAni/GetBox"));
+			Assert.Equal("500", GameRun.Label(GameRun.Screen(paid, 0), "SideBarSc/CoinCount"));
+		}
+	}
 }
