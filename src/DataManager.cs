@@ -1263,6 +1263,7 @@ public class DataManager : MonoBehaviour {
             UserData.Attendance.Day = TimeSc.Instance.Day;
 
             SaveAttendanceDay(string.Empty);
+            MissionManager.OneDayMissionInit();
         }
 
         return check;

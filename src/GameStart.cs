@@ -87,6 +87,15 @@ public static class GameStart
 
 	static void Screens(GameSceneScript game, MenuControl control)
 	{
+		// The mission window: each tab's list sits in its tab object, the achievements tab off at start
+		// (SetTopBtnUI only runs on a tab click), and the row prefab carried its MissionPrefabSc.
+		MissionSc mission = control.MissionWindow.GetComponent<MissionSc>();
+		mission.MissionObj = new GameObject[] { Child(control.MissionWindow, "MissionObj[0]"), Child(control.MissionWindow, "MissionObj[1]") };
+		mission.MissionObj[1].SetActive(false);
+		mission.OneDayScrollGrid = Child(mission.MissionObj[0], "OneDayScrollGrid").AddComponent<UIGrid>();
+		mission.FeatScrollGrid = Child(mission.MissionObj[1], "FeatScrollGrid").AddComponent<UIGrid>();
+		mission.MissionPrefab = Child(control.MissionWindow, "MissionPrefab");
+		mission.MissionPrefab.AddComponent<MissionPrefabSc>();
 		// The four promote equip slots carried a PromoteItemSlotSc with their index and item type (1-4: L, F, T, R).
 		for (int i = 0; i < 4; i++)
 		{

@@ -160,4 +160,69 @@ public class ScreenTests
 			Assert.Equal("500", GameRun.Label(GameRun.Screen(paid, 0), "SideBarSc/CoinCount"));
 		}
 	}
+
+	[Fact]
+	public void MissionsShowTheProgressOfPlayAndPayTheirReward()
+	{
+		using (var game = new GameRun())
+		{
+			string first = game.Start(new[] { Story, Attendance }.Concat(Enumerable.Repeat(Box, 10)).Concat(new[] { "wait 3",
+				"tap PopupControl/POPUP_ROUTE/GetItemPopup/GoldBtn", "tap SideBarSc/MissionBtn", "wait 2", "screen",
+				"tap MissionSc/TopBtn[1]", "screen", "quit" }).ToArray());
+			Assert.Equal("상자 열기 [FFC800](1/10)", GameRun.Label(GameRun.Screen(first, 0), Daily + "110001/label"));
+			Assert.Equal("보상 바꾸기 [FFC800](1/5)", GameRun.Label(GameRun.Screen(first, 0), Daily + "110003/label"));
+			Assert.Null(GameRun.Label(GameRun.Screen(first, 0), Feats + "11_110009/label"));
+			Assert.Equal("상자 열기 [FFC800](1/10)", GameRun.Label(GameRun.Screen(first, 1), Feats + "11_110009/label"));
+			Assert.Null(GameRun.Label(GameRun.Screen(first, 1), Daily + "110001/label"));
+
+			SetMoney(game, 600, 10);
+			string second = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[0]/Info/1", Ok, "wait 5",
+				"tap JobSc/Job[0]/Info/1", "tap SideBarSc/MissionBtn", "wait 2", "tap MissionSc/TopBtn[1]", "screen",
+				"tap " + Feats + "16_110014/Type1Btn", "screen", "quit");
+			Assert.Equal("알바생 레벨 [FFC800](2/2)", GameRun.Label(GameRun.Screen(second, 0), Feats + "16_110014/label"));
+			Assert.Equal("0", GameRun.Label(GameRun.Screen(second, 0), "SideBarSc/CoinCount"));
+			Assert.Equal("알바생 레벨 [FFC800](2/5)", GameRun.Label(GameRun.Screen(second, 1), Feats + "16_110014/label"));
+			Assert.Equal("100", GameRun.Label(GameRun.Screen(second, 1), "SideBarSc/CoinCount"));
+			Assert.DoesNotContain("exception:", first + second);
+		}
+	}
+
+	[Fact]
+	public void DailyRewardsPayOnceTheClearAllCountsTheOthersAndANewDayResetsThem()
+	{
+		using (GameRun game = NewPlayer())
+		{
+			game.EditSave<List<MissionData>>("Mission", m =>
+			{
+				for (int i = 0; i < 4; i++)
+				{
+					MissionData.INDEMNIFY done = m[0].OneDayMission[i].Indemnify[0];
+					done.AccrueCount = done.ClearCount;
+					done.Clear = done.GetItem = true;
+				}
+				m[0].OneDayMission[6].Indemnify[0].AccrueCount = 2;
+			});
+			Hired(game, 1, TimeSpan.FromSeconds(100));
+			string run = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[0]", "tap SideBarSc/MissionBtn",
+				"wait 2", "screen", "tap " + Daily + "110006/Type1Btn", "tap " + Daily + "110007/Type2Btn",
+				"tap " + Daily + "110006/Type1Btn", "screen", "quit");
+			string before = GameRun.Screen(run, 0), after = GameRun.Screen(run, 1);
+			Assert.Equal("알바 코인 받기 [FFC800](3/3)", GameRun.Label(before, Daily + "110006/label"));
+			Assert.Equal("일일 미션 5개 완료 [FFC800](4/5)", GameRun.Label(before, Daily + "110007/label"));
+			Assert.Equal("[9E9E9E]알바 코인 받기 (3/3)", GameRun.Label(after, Daily + "110006/label"));
+			Assert.Equal("[9E9E9E]일일 미션 5개 완료 (5/5)", GameRun.Label(after, Daily + "110007/label"));
+			Assert.Equal("350", GameRun.Label(after, "SideBarSc/CoinCount"));
+			Assert.Equal("20", GameRun.Label(after, "SideBarSc/A_HeartCount"));
+
+			DateTime yesterday = DateTime.Now.AddDays(-1);
+			game.EditSave<Hashtable>("AttendanceDay", t => { t["Year"] = yesterday.Year.ToString(); t["Month"] = yesterday.Month.ToString(); t["Day"] = yesterday.Day.ToString(); });
+			game.EditSave<List<MissionData>>("Mission", m => m[0].OneDayMission.ForEach(d => { d.Year = yesterday.Year.ToString(); d.Month = yesterday.Month.ToString(); d.Day = yesterday.Day.ToString(); }));
+			string next = game.Start("screen", Attendance, "tap SideBarSc/MissionBtn", "wait 2", "screen", "quit");
+			Assert.Contains("popup: AttendancePopup", GameRun.Screen(next, 0));
+			Assert.Equal("알바 코인 받기 [FFC800](0/3)", GameRun.Label(GameRun.Screen(next, 1), Daily + "110006/label"));
+			Assert.Equal("일일 미션 5개 완료 [FFC800](0/5)", GameRun.Label(GameRun.Screen(next, 1), Daily + "110007/label"));
+			Assert.Equal("상자 구매하기 [FFC800](0/1)", GameRun.Label(GameRun.Screen(next, 1), Daily + "110000/label"));
+			Assert.DoesNotContain("exception:", run + next);
+		}
+	}
 }
