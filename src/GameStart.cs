@@ -109,7 +109,7 @@ public static class GameStart
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
 		SlotValues(game);
-		MissionValues(control.MissionWindow.GetComponent<MissionSc>());
+		Screens(game, control);
 	}
 
 	// Values the in-game slots held (tool, auto items).
@@ -121,13 +121,6 @@ public static class GameStart
 		string[] icons = { "box_icon", "collect_icon", "tool_icon" };
 		for (int i = 0; i < icons.Length; i++)
 			game.AutoIcon[i].name = icons[i];
-	}
-
-	// The mission row prefab carried MissionPrefabSc (SetOneDayMissionList calls its OneDaySetInfo).
-	static void MissionValues(MissionSc mission)
-	{
-		mission.MissionPrefab = Child(mission.gameObject, "MissionPrefab");
-		mission.MissionPrefab.AddComponent<MissionPrefabSc>();
 	}
 
 	// The shop's tab buttons, named as ShopClick and the sub-tab clicks tell them apart; TapSet reaches the
@@ -167,6 +160,26 @@ public static class GameStart
 		// The builder on the progress bar is animated by its MySpaceChar, from the window's OnEnable on.
 		space.BuildProgressChar = Child(space.gameObject, "BuildProgressChar").transform;
 		space.BuildProgressChar.gameObject.AddComponent<MySpaceChar>().Image = Child(space.BuildProgressChar.gameObject, "Image").AddComponent<UISprite>();
+	}
+
+	static void Screens(GameSceneScript game, MenuControl control)
+	{
+		// The mission window: each tab's list sits in its tab object, the achievements tab off at start
+		// (SetTopBtnUI only runs on a tab click), and the row prefab carried its MissionPrefabSc.
+		MissionSc mission = control.MissionWindow.GetComponent<MissionSc>();
+		mission.MissionObj = new GameObject[] { Child(control.MissionWindow, "MissionObj[0]"), Child(control.MissionWindow, "MissionObj[1]") };
+		mission.MissionObj[1].SetActive(false);
+		mission.OneDayScrollGrid = Child(mission.MissionObj[0], "OneDayScrollGrid").AddComponent<UIGrid>();
+		mission.FeatScrollGrid = Child(mission.MissionObj[1], "FeatScrollGrid").AddComponent<UIGrid>();
+		mission.MissionPrefab = Child(control.MissionWindow, "MissionPrefab");
+		mission.MissionPrefab.AddComponent<MissionPrefabSc>();
+		// The four promote equip slots carried a PromoteItemSlotSc with their index and item type (1-4: L, F, T, R).
+		for (int i = 0; i < 4; i++)
+		{
+			PromoteItemSlotSc slot = game.PromoteEquipSlotList[i].AddComponent<PromoteItemSlotSc>();
+			slot.index = i;
+			slot.Type = i + 1;
+		}
 	}
 
 	static GameObject Child(GameObject parent, string name)
