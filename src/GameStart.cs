@@ -82,6 +82,16 @@ public static class GameStart
 		GameSceneScript game = Add<GameSceneScript>();
 		// The damage font prefab held five digit sprites: CreateEffect sets GetChild(0..4).
 		Children(game.DamageFont, 5);
+		InGameScene(game);
+	}
+
+	// What the in-game scene held at start.
+	static void InGameScene(GameSceneScript game)
+	{
+		// The blocker over the screen is hidden until SetBlock shows it for the reward reveal.
+		SideBarSc.Instance.Block.SetActive(false);
+		// The fever gauge starts empty: FeverPerValue sets its rate only while the gauge reads 0.
+		game.FeverBar.fillAmount = 0;
 	}
 
 	static void Children(GameObject parent, int count)
