@@ -112,7 +112,7 @@ public static class GameStart
 		Screens(game, control);
 	}
 
-	// Values the in-game slots held (tool, auto items).
+	// What the in-game scene held at start.
 	static void SlotValues(GameSceneScript game)
 	{
 		// The equip button's label held the equipped state: the start always equips a saved tool again.
@@ -121,6 +121,10 @@ public static class GameStart
 		string[] icons = { "box_icon", "collect_icon", "tool_icon" };
 		for (int i = 0; i < icons.Length; i++)
 			game.AutoIcon[i].name = icons[i];
+		// The blocker over the screen is hidden until SetBlock shows it for the reward reveal.
+		SideBarSc.Instance.Block.SetActive(false);
+		// The fever gauge starts empty: FeverPerValue sets its rate only while the gauge reads 0.
+		game.FeverBar.fillAmount = 0;
 	}
 
 	// The shop's tab buttons, named as ShopClick and the sub-tab clicks tell them apart; TapSet reaches the
