@@ -1,11 +1,17 @@
 // Runs the game as the README starts it, one process per start, with its own PlayerPrefs and saved-game files,
 // feeding commands on standard input and returning what it printed.
-using System;
+// The usings of every test file.
+global using System;
+global using System.Collections;
+global using System.Collections.Generic;
+global using System.Globalization;
+global using System.IO;
+global using System.Linq;
+global using System.Text.RegularExpressions;
+global using Xunit;
+global using static GameRun;
 using System.Diagnostics;
-using System.IO;
-using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Text.RegularExpressions;
 
 public sealed class GameRun : IDisposable
 {
@@ -14,6 +20,42 @@ public sealed class GameRun : IDisposable
 	public string Seed = "1";
 
 	public GameRun() { Directory.CreateDirectory(dir); }
+
+	// Where the popups hang.
+	public const string Pop = "PopupControl/POPUP_ROUTE/";
+	// Taps that close the first start's story and attendance popups and a later start's notice; a tap on the box.
+	public const string Story = "tap " + Pop + "StroyPopup/CloseBtn", Attendance = "tap " + Pop + "AttendancePopup/OKBtn",
+		Notice = "tap " + Pop + "AdvertisingPopup/CloseBtn", Box = "tap GameSceneScript/TouchBtn";
+
+	// A player past the first start (story and attendance closed), with the coins and hearts given.
+	public static GameRun Player(int coins = 0, int hearts = 10)
+	{
+		var game = new GameRun();
+		game.Start(Story, Attendance, "quit");
+		game.Money(coins, hearts);
+		return game;
+	}
+
+	// Edits the saved coins (a Hashtable blob) and hearts ("Jewel", plain text).
+	public void Money(int coins, int hearts)
+	{
+		EditSave<Hashtable>("OwnBoxCount", t => t["Coin"] = coins);
+		Set("Jewel", hearts.ToString());
+	}
+
+	// Changes a value the game saves as plain text.
+	public void Set(string key, string value)
+	{
+		string[] lines = File.ReadAllLines(PrefsFile);
+		lines[Array.FindIndex(lines, l => l.StartsWith(key + "\t"))] = key + "\t" + value;
+		File.WriteAllLines(PrefsFile, lines);
+	}
+
+	// One command list from commands and lists of commands.
+	public static string[] Cmds(params object[] parts)
+	{
+		return parts.SelectMany(p => p as IEnumerable<string> ?? new[] { (string)p }).ToArray();
+	}
 
 	public string Start(params string[] commands)
 	{
@@ -59,9 +101,15 @@ public sealed class GameRun : IDisposable
 		return screens[n < 0 ? screens.Length + n : n];
 	}
 
-	public static string Label(string screen, string path)
+	// The text of a screen's `label PATH = TEXT` line, or null.
+	public static string Label(string screen, string path) { return Line("label ", screen, path); }
+
+	// The name of a screen's `sprite PATH = NAME` line, or null.
+	public static string Sprite(string screen, string path) { return Line("sprite ", screen, path); }
+
+	static string Line(string kind, string screen, string path)
 	{
-		Match m = Regex.Match(screen, "^label " + Regex.Escape(path) + " = (.*)$", RegexOptions.Multiline);
+		Match m = Regex.Match(screen, "^" + kind + Regex.Escape(path) + " = (.*)$", RegexOptions.Multiline);
 		return m.Success ? m.Groups[1].Value : null;
 	}
 

@@ -1,24 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using Xunit;
-
 public class InGameTests
 {
 	const string R = "tap PopupControl/POPUP_ROUTE/";
-	const string Story = R + "StroyPopup/CloseBtn", Attendance = R + "AttendancePopup/OKBtn";
-	const string Box = "tap GameSceneScript/TouchBtn";
 
 	// A box of 1000 takes ten taps, the reward shows after 1.6 s.
 	static IEnumerable<string> Open(params string[] then)
 	{
 		return Enumerable.Repeat(Box, 10).Concat(new[] { "wait 1.7", "screen" }).Concat(then);
-	}
-
-	static string[] Run(params IEnumerable<string>[] parts)
-	{
-		return parts.SelectMany(p => p).ToArray();
 	}
 
 	[Fact]
@@ -77,7 +64,7 @@ public class InGameTests
 	{
 		using (var game = new GameRun())
 		{
-			string run = game.Start(Run(new[] { Story, Attendance },
+			string run = game.Start(Cmds(new[] { Story, Attendance },
 				Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/CFBtn"), Open(R + "GetItemPopup/OKBtn"),
 				Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/OKBtn"),
 				Open(R + "SelectPopup/GoldBtn", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit")));
@@ -105,7 +92,7 @@ public class InGameTests
 	{
 		using (var game = new GameRun())
 		{
-			string run = game.Start(Run(new[] { Story, Attendance, "tap SideBarSc/Block" }, Enumerable.Repeat(Box, 10),
+			string run = game.Start(Cmds(new[] { Story, Attendance, "tap SideBarSc/Block" }, Enumerable.Repeat(Box, 10),
 				new[] { "tap SideBarSc/Block", "wait 1.7", "tap SideBarSc/Block", "quit" }));
 			string[] taps = run.Split("> tap SideBarSc/Block\n").Skip(1).ToArray();
 			Assert.StartsWith("tap: SideBarSc/Block is inactive", taps[0]);
@@ -119,7 +106,7 @@ public class InGameTests
 	{
 		using (var game = new GameRun())
 		{
-			string run = game.Start(Run(new[] { Story, Attendance },
+			string run = game.Start(Cmds(new[] { Story, Attendance },
 				Enumerable.Range(0, 20).SelectMany(i => Open(R + "GetItemPopup/GoldBtn", R + "SelectPopup/GoldBtn")),
 				new[] { "screen", R + "ReviewPopup/OKBtn", "screen", "wait 2", R + "ReviewPopup/OKBtn", "screen", R + "DefaultPopup/OKBtn", "screen", "quit" }));
 			Assert.DoesNotContain("popup: ReviewPopup", GameRun.Screen(run, 19));
@@ -157,7 +144,7 @@ public class InGameTests
 	{
 		using (var game = new GameRun())
 		{
-			string run = game.Start(Run(new[] { Story, Attendance }, Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/CFBtn"),
+			string run = game.Start(Cmds(new[] { Story, Attendance }, Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/CFBtn"),
 				Enumerable.Range(0, 11).SelectMany(i => new[] { "tap GameSceneScript/CFBtn", "wait 121" }),
 				new[] { "tap GameSceneScript/CFBtn", Box, "screen", "wait 121", "tap GameSceneScript/CFBtn", Box, "screen", "quit" }));
 			Assert.Equal("5", GameRun.Label(GameRun.Screen(run, 2), "GameSceneScript/BoxCount"));
@@ -192,7 +179,7 @@ public class InGameTests
 		using (var game = new GameRun())
 		{
 			// Gauge full after a thousand taps: 104 boxes here, as some critical taps empty a box sooner.
-			string run = game.Start(Run(new[] { Story, Attendance, "tap GameSceneScript/FeverTouchIcon", "screen" },
+			string run = game.Start(Cmds(new[] { Story, Attendance, "tap GameSceneScript/FeverTouchIcon", "screen" },
 				Enumerable.Range(0, 104).SelectMany(i => Enumerable.Repeat(Box, 10).Concat(new[] { "wait 1.7", R + "GetItemPopup/OKBtn", R + "SelectPopup/CollectionBtn" })),
 				new[] { "screen", "tap GameSceneScript/FeverTouchIcon", "screen" }, Enumerable.Repeat(Box, 55),
 				// The fever box's ten seconds run in steps of 0.05 s that each take three 0.02 s frames.
@@ -221,7 +208,7 @@ public class InGameTests
 			// A hammer of twenty uses, bought earlier, and a new day.
 			game.EditSave<Hashtable>("UsingKitData", kit => { kit["KitID"] = 2001; kit["UseCount"] = 20; });
 			game.EditSave<Hashtable>("AttendanceDay", day => day["Year"] = "2000");
-			string run = game.Start(Run(new[] { Attendance },
+			string run = game.Start(Cmds(new[] { Attendance },
 				Enumerable.Range(0, 3).SelectMany(i => Enumerable.Repeat(Box, 10).Concat(new[] { "wait 1.7", R + "GetItemPopup/OKBtn", R + "SelectPopup/CollectionBtn" })),
 				new[] { "tap GameSceneScript/HandUpgradeBtn", R + "AutoEnchantPopup/OKBtn", R + "AutoEnchantPopup/CancelBtn", Box, Box, "screen", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit" }));
 			string next = game.Start("screen", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit");

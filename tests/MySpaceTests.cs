@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
-using Xunit;
-
 public class MySpaceTests
 {
-	const string Story = "tap PopupControl/POPUP_ROUTE/StroyPopup/CloseBtn";
-	const string Attendance = "tap PopupControl/POPUP_ROUTE/AttendancePopup/OKBtn";
-	const string Notice = "tap PopupControl/POPUP_ROUTE/AdvertisingPopup/CloseBtn";
 	const string Open = "tap SideBarSc/MySpeace";
 	const string M = "MySpaceManagerSc/";
 	const string Commit = "PopupControl/POPUP_ROUTE/ImmediateCommitPopup/";
@@ -21,25 +10,14 @@ public class MySpaceTests
 	// A player past the first start, with the hand level, items ("ID=count,..."), coins and hearts given.
 	static GameRun Player(int level, string items, int coins = 0, int hearts = 10)
 	{
-		var game = new GameRun();
-		game.Start(Story, Attendance, "quit");
+		GameRun game = GameRun.Player(coins, hearts);
 		game.EditSave<Hashtable>("AutoLevelData", h => h["AutoLevel"] = level);
-		game.EditSave<Hashtable>("OwnBoxCount", h => h["Coin"] = coins);
 		game.EditSave<List<UserData.SaveItemData>>("ItemData", list =>
 		{
 			foreach (string[] p in items.Split(',').Where(s => s != "").Select(s => s.Split('=')))
 				list.First(i => i.ID == int.Parse(p[0])).Count = int.Parse(p[1]);
 		});
-		Set(game, "Jewel", hearts.ToString());
 		return game;
-	}
-
-	// A value the game saves as plain text.
-	static void Set(GameRun game, string key, string value)
-	{
-		string[] lines = File.ReadAllLines(game.PrefsFile);
-		lines[Array.FindIndex(lines, l => l.StartsWith(key + "\t"))] = key + "\t" + value;
-		File.WriteAllLines(game.PrefsFile, lines);
 	}
 
 	static void Home(GameRun game, int phase, int build, int coinsIn)
@@ -52,12 +30,6 @@ public class MySpaceTests
 		string text = null;
 		game.EditSave<T>(key, v => text = read(v));
 		return text;
-	}
-
-	static string Sprite(string screen, string path)
-	{
-		Match m = Regex.Match(screen, "^sprite " + Regex.Escape(path) + " = (.*)$", RegexOptions.Multiline);
-		return m.Success ? m.Groups[1].Value : null;
 	}
 
 	static string Need(string screen, int slot) { return GameRun.Label(screen, M + "BuildSlot[" + slot + "]/Count"); }
@@ -226,7 +198,7 @@ public class MySpaceTests
 			Assert.Equal("5", GameRun.Label(shortage, "SideBarSc/A_HeartCount"));
 			Assert.Equal("1/1", Need(shortage, 0));
 
-			Set(game, "Jewel", "50");
+			game.Set("Jewel", "50");
 			string run = game.Start(Notice, Open, "wait 2", heart, "tap " + Commit + "OkBtn", "wait 3", "screen", "quit");
 			string paid = GameRun.Screen(run, 0);
 			Assert.Equal("42", GameRun.Label(paid, "SideBarSc/A_HeartCount"));
@@ -277,15 +249,14 @@ public class MySpaceTests
 	{
 		using (GameRun game = Player(1, ""))
 		{
-			Set(game, "CumulativeCoin", "9995");
-			string box = "tap GameSceneScript/TouchBtn";
-			string run = game.Start(new[] { Notice, "screen" }.Concat(Enumerable.Repeat(box, 10))
+			game.Set("CumulativeCoin", "9995");
+			string run = game.Start(new[] { Notice, "screen" }.Concat(Enumerable.Repeat(Box, 10))
 				.Concat(new[] { "wait 3", "tap PopupControl/POPUP_ROUTE/GetItemPopup/OKBtn", "wait 2", "screen", "quit" }).ToArray());
 			Assert.Equal("bg_02", Sprite(GameRun.Screen(run, 0), "BackgroundSc/BG"));
 			Assert.Equal("bg_03", Sprite(GameRun.Screen(run, 1), "BackgroundSc/BG"));
 
 			// Event backgrounds are never reached by coins; a coupon's one shows over them.
-			Set(game, "CumulativeCoin", "1000000000");
+			game.Set("CumulativeCoin", "1000000000");
 			string coupon = game.Start(Notice, "screen", "tap SideBarSc/OptionBtn", "tap PopupControl/POPUP_ROUTE/OptionPopup/CouponBtn",
 				"type PopupControl/POPUP_ROUTE/CouponPopup/CodeInput EVENTBG", "tap PopupControl/POPUP_ROUTE/CouponPopup/OkBtn", "screen", "quit");
 			Assert.Equal("bg_04", Sprite(GameRun.Screen(coupon, 0), "BackgroundSc/BG"));

@@ -1,12 +1,5 @@
-using System.Collections;
-using System.Linq;
-using Xunit;
-
 public class OptionTests
 {
-	const string Story = "tap PopupControl/POPUP_ROUTE/StroyPopup/CloseBtn";
-	const string Attendance = "tap PopupControl/POPUP_ROUTE/AttendancePopup/OKBtn";
-	const string Notice = "tap PopupControl/POPUP_ROUTE/AdvertisingPopup/CloseBtn";
 	const string Options = "tap SideBarSc/OptionBtn";
 	const string O = "tap PopupControl/POPUP_ROUTE/OptionPopup/";
 	const string C = "PopupControl/POPUP_ROUTE/CouponPopup/";
@@ -15,20 +8,15 @@ public class OptionTests
 	const string Coins = "SideBarSc/CoinCount";
 
 	// Ten taps open the basic box; keeping the reward pays its 10 coins.
-	static readonly string[] OpenBox = Enumerable.Repeat("tap GameSceneScript/TouchBtn", 10)
+	static readonly string[] OpenBox = Enumerable.Repeat(Box, 10)
 		.Concat(new[] { "wait 3", "tap PopupControl/POPUP_ROUTE/GetItemPopup/OKBtn", "wait 2" }).ToArray();
-
-	static string[] Run(params object[] parts)
-	{
-		return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-	}
 
 	[Fact]
 	public void OptionsSwitchesAreSavedLinksPrintLeaderboardShowsScoresCreditsOpenAndClose()
 	{
 		using (var game = new GameRun())
 		{
-			string first = game.Start(Run(Story, Attendance, OpenBox, "tap MenuControl/Credit", Options,
+			string first = game.Start(Cmds(Story, Attendance, OpenBox, "tap MenuControl/Credit", Options,
 				O + "Sound_On", O + "Effect_On", O + "PushSendBtn", "screen", O + "FacebookBtn", O + "CafeBtn", O + "ErrorBtn",
 				O + "CreditBtn", "screen", "tap MenuControl/Credit", "tap MenuControl/Credit", "quit"));
 			Assert.Contains("> tap MenuControl/Credit\ntap: MenuControl/Credit is inactive\n> tap SideBarSc/OptionBtn", first);
@@ -62,7 +50,7 @@ public class OptionTests
 	{
 		using (var game = new GameRun())
 		{
-			string first = game.Start(Run(Story, Attendance, Options, O + "LoadBtn", "screen", O + "BackBtn", OpenBox,
+			string first = game.Start(Cmds(Story, Attendance, Options, O + "LoadBtn", "screen", O + "BackBtn", OpenBox,
 				Options, O + "SaveBtn", O + "BackBtn", OpenBox, "screen", Options, O + "LoadBtn", "wait 1", "screen", "quit"));
 			Assert.Contains("popup: OptionPopup", GameRun.Screen(first, 0));
 			Assert.Contains("play games: saved game written", first);
@@ -136,7 +124,7 @@ public class OptionTests
 	{
 		using (var game = new GameRun())
 		{
-			string run = game.Start(Run(Story, Attendance, Options, O + "TutorialBtn", T + "ArrowL", "screen",
+			string run = game.Start(Cmds(Story, Attendance, Options, O + "TutorialBtn", T + "ArrowL", "screen",
 				Enumerable.Repeat(T + "ArrowR", 7).ToArray(), "screen", T + "ArrowL", "screen", T + "BackBtn", "screen",
 				"tap PopupControl/POPUP_ROUTE/AdvertisingPopup/WeekBtn", Options, O + "TutorialBtn", T + "BackBtn", "screen", "quit"));
 			const string Page = "PopupControl/POPUP_ROUTE/TutorialPopup/PageLabel";

@@ -1,36 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
-using Xunit;
-
 // The side bar's screens: Promote (J20), Part-timers (J21), Missions (J22).
 public class ScreenTests
 {
-	const string Story = "tap PopupControl/POPUP_ROUTE/StroyPopup/CloseBtn";
-	const string Attendance = "tap PopupControl/POPUP_ROUTE/AttendancePopup/OKBtn";
-	const string Notice = "tap PopupControl/POPUP_ROUTE/AdvertisingPopup/CloseBtn";
-	const string Box = "tap GameSceneScript/TouchBtn";
 	const string Ok = "tap PopupControl/POPUP_ROUTE/JobBuyPopup/OkBtn";
 	const string Daily = "MissionSc/MissionObj[0]/OneDayScrollGrid/";
 	const string Feats = "MissionSc/MissionObj[1]/FeatScrollGrid/";
-
-	static GameRun NewPlayer()
-	{
-		var game = new GameRun();
-		game.Start(Story, Attendance, "quit");
-		return game;
-	}
-
-	static void SetMoney(GameRun game, int coins, int hearts)
-	{
-		game.EditSave<Hashtable>("OwnBoxCount", t => t["Coin"] = coins);
-		string[] lines = File.ReadAllLines(game.PrefsFile);
-		lines[Array.FindIndex(lines, l => l.StartsWith("Jewel\t"))] = "Jewel\t" + hearts;
-		File.WriteAllLines(game.PrefsFile, lines);
-	}
 
 	// Part-timer `id` hired and at work since `ago` before now.
 	static void Hired(GameRun game, int id, TimeSpan ago)
@@ -51,9 +24,9 @@ public class ScreenTests
 	[Fact]
 	public void PromoteTapsLevelUpForCoinsHandOutAnItemThatGoesInItsSlot()
 	{
-		using (GameRun game = NewPlayer())
+		using (GameRun game = Player())
 		{
-			SetMoney(game, 700, 10);
+			game.Money(700, 10);
 			game.EditSave<List<UserData.SaveBoxLevel>>("BoxLavel", b => { b[0].BoxLevel = 4; b[0].TouchCount = 39; });
 			string run = game.Start(Notice, "tap SideBarSc/PromoteBtn", "wait 2", "tap PromoteSc/ItemBtn", "wait 1", "screen",
 				"tap PromoteSc/ItemBtn", Box, "screen", "tap GameSceneScript/PromoteLavelBtn", "screen",
@@ -89,9 +62,9 @@ public class ScreenTests
 	[Fact]
 	public void PromoteLevelUpNeedsFullExperienceAndEnoughCoins()
 	{
-		using (GameRun game = NewPlayer())
+		using (GameRun game = Player())
 		{
-			SetMoney(game, 399, 10);
+			game.Money(399, 10);
 			game.EditSave<List<UserData.SaveBoxLevel>>("BoxLavel", b => { b[0].BoxLevel = 4; b[0].TouchCount = 38; });
 			string run = game.Start(Notice, "tap SideBarSc/PromoteBtn", "wait 2", "tap GameSceneScript/PromoteLavelBtn",
 				Box, Box, Box, "tap GameSceneScript/PromoteLavelBtn", "screen", "quit");
@@ -108,9 +81,9 @@ public class ScreenTests
 	[Fact]
 	public void PartTimersAreHiredLevelledUpPaidAndBankedWithAReminderOnQuit()
 	{
-		using (GameRun game = NewPlayer())
+		using (GameRun game = Player())
 		{
-			SetMoney(game, 1600, 30);
+			game.Money(1600, 30);
 			string run = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2",
 				"tap JobSc/Job[0]/Info/1", Ok, "wait 5", "tap JobSc/Job[2]/Info/3", Ok, "wait 5",
 				"tap JobSc/Job[0]/Info/1", "tap JobSc/Job[0]/1", Ok, "tap JobSc/Job[1]/Info/2", Ok, "screen", "quit");
@@ -148,7 +121,7 @@ public class ScreenTests
 	[Fact]
 	public void ADayAwayCountsTwentyFourHours()
 	{
-		using (GameRun game = NewPlayer())
+		using (GameRun game = Player())
 		{
 			Hired(game, 4, TimeSpan.FromDays(1));
 			string run = game.Start("quit");
@@ -175,7 +148,7 @@ public class ScreenTests
 			Assert.Equal("상자 열기 [FFC800](1/10)", GameRun.Label(GameRun.Screen(first, 1), Feats + "11_110009/label"));
 			Assert.Null(GameRun.Label(GameRun.Screen(first, 1), Daily + "110001/label"));
 
-			SetMoney(game, 600, 10);
+			game.Money(600, 10);
 			string second = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[0]/Info/1", Ok, "wait 5",
 				"tap JobSc/Job[0]/Info/1", "tap SideBarSc/MissionBtn", "wait 2", "tap MissionSc/TopBtn[1]", "screen",
 				"tap " + Feats + "16_110014/Type1Btn", "screen", "quit");
@@ -190,7 +163,7 @@ public class ScreenTests
 	[Fact]
 	public void DailyRewardsPayOnceTheClearAllCountsTheOthersAndANewDayResetsThem()
 	{
-		using (GameRun game = NewPlayer())
+		using (GameRun game = Player())
 		{
 			game.EditSave<List<MissionData>>("Mission", m =>
 			{

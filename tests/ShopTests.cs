@@ -1,14 +1,5 @@
-using System;
-using System.Collections;
-using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
-using Xunit;
-
 public class ShopTests
 {
-	const string Pop = "PopupControl/POPUP_ROUTE/";
 	const string Buy = Pop + "BuyPopup/";
 	const string Boxes = "ShopSc/TapWindow[0]/ScrollView/Center/";
 	const string Goods = "ShopSc/TapWindow[3]/ScrollView/Center/";
@@ -17,19 +8,7 @@ public class ShopTests
 	const string Magic = Pop + "MagicBoxPopup/";
 	const string CoinsShort = "보유중인 코인 부족해요. 코인을 조금 더 모아 오세요.";
 	const string HeartsShort = "보유중인 하트석이 부족해요. 하트석을 조금 더 모아 오세요.";
-	static readonly string[] OpenShop = { "tap " + Pop + "AdvertisingPopup/CloseBtn", "tap SideBarSc/ShopBtn", "wait 2" };
-
-	// A player past the first start, with the coins and hearts given (edited into the save).
-	static GameRun Player(int coins, int hearts)
-	{
-		var game = new GameRun();
-		game.Start("tap " + Pop + "StroyPopup/CloseBtn", "tap " + Pop + "AttendancePopup/OKBtn", "quit");
-		game.EditSave<Hashtable>("OwnBoxCount", t => t["Coin"] = coins);
-		string[] lines = File.ReadAllLines(game.PrefsFile);
-		lines[Array.FindIndex(lines, l => l.StartsWith("Jewel\t"))] = "Jewel\t" + hearts;
-		File.WriteAllLines(game.PrefsFile, lines);
-		return game;
-	}
+	static readonly string[] OpenShop = { Notice, "tap SideBarSc/ShopBtn", "wait 2" };
 
 	static string Shop(GameRun game, params string[] commands)
 	{

@@ -1,52 +1,24 @@
-using System.Collections;
-using System.Linq;
-using System.Text.RegularExpressions;
-using Xunit;
-
 // The tool and extra box slots, the auto items, the hand upgrade and the side menu (J8-J12).
 public class SlotTests
 {
-	const string P = "PopupControl/POPUP_ROUTE/";
-	const string Notice = "tap " + P + "AdvertisingPopup/CloseBtn";
-	const string Box = "tap GameSceneScript/TouchBtn";
 	const string Back = "tap SideBarSc/BackBtn";
 	const string Shop = "tap SideBarSc/ShopBtn";
-	const string BuyOk = "tap " + P + "BuyPopup/OkBtn";
+	const string BuyOk = "tap " + Pop + "BuyPopup/OkBtn";
 	const string Equip = "tap GameSceneScript/EquipBtn";
 	const string Upgrade = "tap GameSceneScript/HandUpgradeBtn";
-	const string UpgradeOk = "tap " + P + "AutoEnchantPopup/OKBtn";
+	const string UpgradeOk = "tap " + Pop + "AutoEnchantPopup/OKBtn";
 
 	static string BuyTool(int id) { return "tap ShopSc/TapWindow[1]/ScrollView/Center/" + (id - 2000) + "_" + id + "/Btn/" + id; }
 	static string BuyShopBox(int id) { return "tap ShopSc/TapWindow[0]/ScrollView/Center/" + (id - 1000).ToString("000") + "/Btn/" + id; }
 	static string[] BuyEtc(int id, int count)
 	{
 		return new[] { "tap ShopSc/TapWindow[2]/ScrollView/Center/" + id + "/Btn/" + id,
-			"type " + P + "EtcItemBuyPopup/CountInput " + count, "wait 0.1", "tap " + P + "EtcItemBuyPopup/OkBtn" };
-	}
-
-	static string[] Cmds(params object[] parts)
-	{
-		return parts.SelectMany(p => p is string[] ? (string[])p : new[] { (string)p }).ToArray();
-	}
-
-	// A player past the first start's story and attendance, given coins by editing the save.
-	static GameRun Player(int coins)
-	{
-		var game = new GameRun();
-		game.Start("tap " + P + "StroyPopup/CloseBtn", "tap " + P + "AttendancePopup/OKBtn", "quit");
-		Set(game, "OwnBoxCount", "Coin", coins);
-		return game;
+			"type " + Pop + "EtcItemBuyPopup/CountInput " + count, "wait 0.1", "tap " + Pop + "EtcItemBuyPopup/OkBtn" };
 	}
 
 	static void Set(GameRun game, string key, string field, int value)
 	{
 		game.EditSave<Hashtable>(key, t => t[field] = value);
-	}
-
-	static string Sprite(string screen, string path)
-	{
-		Match m = Regex.Match(screen, "^sprite " + Regex.Escape(path) + " = (.*)$", RegexOptions.Multiline);
-		return m.Success ? m.Groups[1].Value : null;
 	}
 
 	static string G(string screen, string name) { return GameRun.Label(screen, "GameSceneScript/" + name); }
@@ -57,7 +29,7 @@ public class SlotTests
 		using (GameRun game = Player(250))
 		{
 			string run = game.Start(Notice, Shop, "wait 2", "tap ShopSc/ShopWindow/TapMenu/Implement", BuyTool(2005), BuyOk, "screen",
-				"tap " + P + "ExceptionPopup/OKBtn", BuyTool(2001), BuyOk, Back, "wait 2", Box, Box, "screen",
+				"tap " + Pop + "ExceptionPopup/OKBtn", BuyTool(2001), BuyOk, Back, "wait 2", Box, Box, "screen",
 				Equip, Box, "screen", Equip, Box, "screen", "quit");
 			Assert.Contains("popup: ExceptionPopup", GameRun.Screen(run, 0));
 			string worn = GameRun.Screen(run, 1), off = GameRun.Screen(run, 2), on = GameRun.Screen(run, 3);
@@ -110,7 +82,7 @@ public class SlotTests
 			Assert.Equal("100", GameRun.Label(buy, "SideBarSc/CoinCount"));
 			Set(game, "UsingBoxData", "TouchCount", 1);
 
-			string run = game.Start(Notice, Box, "wait 2", "tap " + P + "GetItemPopup/GoldBtn", "screen",
+			string run = game.Start(Notice, Box, "wait 2", "tap " + Pop + "GetItemPopup/GoldBtn", "screen",
 				"tap GameSceneScript/1001/BuyBack", "screen", "quit");
 			string usedUp = GameRun.Screen(run, 0), bought = GameRun.Screen(run, 1);
 			Assert.Equal("box_1000", Sprite(usedUp, "GameSceneScript/BoxImage"));
@@ -130,10 +102,10 @@ public class SlotTests
 		using (GameRun game = Player(100))
 		{
 			string run = game.Start(Notice, Shop, "wait 2", BuyShopBox(1001), BuyOk, Back, "wait 2",
-				"tap GameSceneScript/EquipBoxBtn", "screen", "tap " + P + "BoxRemandPopup/CancelBtn", "screen",
-				"tap GameSceneScript/EquipBoxBtn", "tap " + P + "BoxRemandPopup/OKBtn", "screen", "tap GameSceneScript/EquipBoxBtn", "quit");
+				"tap GameSceneScript/EquipBoxBtn", "screen", "tap " + Pop + "BoxRemandPopup/CancelBtn", "screen",
+				"tap GameSceneScript/EquipBoxBtn", "tap " + Pop + "BoxRemandPopup/OKBtn", "screen", "tap GameSceneScript/EquipBoxBtn", "quit");
 			Assert.Contains("popup: BoxRemandPopup", GameRun.Screen(run, 0));
-			Assert.Equal("추가 장착한 상자를 반납하시겠습니까?", GameRun.Label(GameRun.Screen(run, 0), P + "BoxRemandPopup/InfoText"));
+			Assert.Equal("추가 장착한 상자를 반납하시겠습니까?", GameRun.Label(GameRun.Screen(run, 0), Pop + "BoxRemandPopup/InfoText"));
 			Assert.Equal("box_1001", Sprite(GameRun.Screen(run, 1), "GameSceneScript/BoxImage"));
 			Assert.Contains("popup: none", GameRun.Screen(run, 2));
 			Assert.Equal("box_1000", Sprite(GameRun.Screen(run, 2), "GameSceneScript/BoxImage"));
@@ -183,7 +155,7 @@ public class SlotTests
 			game.Start(Cmds(Notice, Shop, "wait 2", BuyShopBox(1001), BuyOk, "tap ShopSc/ShopWindow/TapMenu/Etc", BuyEtc(130000, 1), "quit"));
 			Set(game, "UsingBoxData", "TouchCount", 1);
 			string run = game.Start(Notice, "tap GameSceneScript/box_icon", "tap GameSceneScript/box_icon", "tap GameSceneScript/tool_icon",
-				Box, "wait 2", "screen", "tap " + P + "GetItemPopup/GoldBtn", "screen", "quit");
+				Box, "wait 2", "screen", "tap " + Pop + "GetItemPopup/GoldBtn", "screen", "quit");
 			Assert.Contains("popup: GetItemPopup", GameRun.Screen(run, 0));
 			string after = GameRun.Screen(run, 1);
 			Assert.Equal("box_1000", Sprite(after, "GameSceneScript/BoxImage"));
@@ -198,12 +170,12 @@ public class SlotTests
 	{
 		using (GameRun game = Player(100))
 		{
-			string run = game.Start(Notice, Upgrade, "screen", UpgradeOk, "screen", "tap " + P + "AutoEnchantPopup/CancelBtn", Box, "screen", "quit");
-			Assert.Equal("Lv.1", GameRun.Label(GameRun.Screen(run, 0), P + "AutoEnchantPopup/LevelLabel"));
-			Assert.Equal("10", GameRun.Label(GameRun.Screen(run, 0), P + "AutoEnchantPopup/CostLabel"));
+			string run = game.Start(Notice, Upgrade, "screen", UpgradeOk, "screen", "tap " + Pop + "AutoEnchantPopup/CancelBtn", Box, "screen", "quit");
+			Assert.Equal("Lv.1", GameRun.Label(GameRun.Screen(run, 0), Pop + "AutoEnchantPopup/LevelLabel"));
+			Assert.Equal("10", GameRun.Label(GameRun.Screen(run, 0), Pop + "AutoEnchantPopup/CostLabel"));
 			string paid = GameRun.Screen(run, 1);
-			Assert.Equal("Lv.2", GameRun.Label(paid, P + "AutoEnchantPopup/LevelLabel"));
-			Assert.Equal("20", GameRun.Label(paid, P + "AutoEnchantPopup/CostLabel"));
+			Assert.Equal("Lv.2", GameRun.Label(paid, Pop + "AutoEnchantPopup/LevelLabel"));
+			Assert.Equal("20", GameRun.Label(paid, Pop + "AutoEnchantPopup/CostLabel"));
 			Assert.Equal("90", GameRun.Label(paid, "SideBarSc/CoinCount"));
 			Assert.Equal("Lv.2", G(paid, "HandUpgradeLv"));
 			Assert.Contains("popup: none", GameRun.Screen(run, 2));
@@ -221,15 +193,15 @@ public class SlotTests
 	{
 		using (GameRun game = Player(0))
 		{
-			string poor = game.Start(Notice, Shop, "wait 2", BuyShopBox(1001), BuyOk, "tap " + P + "ExceptionPopup/OKBtn", Back, "wait 2",
+			string poor = game.Start(Notice, Shop, "wait 2", BuyShopBox(1001), BuyOk, "tap " + Pop + "ExceptionPopup/OKBtn", Back, "wait 2",
 				Upgrade, UpgradeOk, "screen", "quit");
 			Assert.Contains("popup: ExceptionPopup", poor);
-			Assert.Equal("보유중인 코인 부족해요. 코인을 조금 더 모아 오세요.", GameRun.Label(poor, P + "ExceptionPopup/InfoText"));
+			Assert.Equal("보유중인 코인 부족해요. 코인을 조금 더 모아 오세요.", GameRun.Label(poor, Pop + "ExceptionPopup/InfoText"));
 			Assert.Equal("Lv.1", G(poor, "HandUpgradeLv"));
 
 			Set(game, "AutoLevelData", "AutoLevel", 399);
 			Set(game, "OwnBoxCount", "Coin", 159600);
-			string run = game.Start(Notice, "tap SideBarSc/MySpeace", "wait 2", "screen", Upgrade, UpgradeOk, "tap " + P + "AutoEnchantPopup/CancelBtn",
+			string run = game.Start(Notice, "tap SideBarSc/MySpeace", "wait 2", "screen", Upgrade, UpgradeOk, "tap " + Pop + "AutoEnchantPopup/CancelBtn",
 				"screen", "tap SideBarSc/MySpeace", "wait 2", "screen", "quit");
 			Assert.DoesNotContain("MySpaceManagerSc/", GameRun.Screen(run, 0));
 			Assert.Equal("Lv.400", GameRun.Label(GameRun.Screen(run, 0), "SideBarSc/MySpeaceLock/Label"));
@@ -246,11 +218,11 @@ public class SlotTests
 	{
 		using (var game = new GameRun())
 		{
-			string run = game.Start("tap " + P + "StroyPopup/CloseBtn", "tap " + P + "AttendancePopup/OKBtn",
+			string run = game.Start(Story, Attendance,
 				"tap SideBarSc/CollectionBtn", "wait 2", "screen", "tap SideBarSc/MissionBtn", "wait 2", "screen",
 				"tap SideBarSc/JobBtn", "wait 2", "screen", "tap SideBarSc/PromoteBtn", "wait 2", "screen",
 				Shop, "wait 2", "tap SideBarSc/MySpeace", "wait 2", "screen", Back, "wait 2", "screen",
-				Back, "screen", "tap " + P + "ExitPopup/CancelBtn", Box, Box, Box, Back, "tap " + P + "ExitPopup/OKBtn", "screen");
+				Back, "screen", "tap " + Pop + "ExitPopup/CancelBtn", Box, Box, Box, Back, "tap " + Pop + "ExitPopup/OKBtn", "screen");
 			string[] screens = { "CollectionSc/", "MissionSc/", "JobSc/", "PromoteSc/", "ShopSc/" };
 			for (int i = 0; i < screens.Length; i++)
 			{

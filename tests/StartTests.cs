@@ -1,12 +1,5 @@
-using System.Linq;
-using Xunit;
-
 public class StartTests
 {
-	const string Story = "tap PopupControl/POPUP_ROUTE/StroyPopup/CloseBtn";
-	const string Attendance = "tap PopupControl/POPUP_ROUTE/AttendancePopup/OKBtn";
-	const string Box = "tap GameSceneScript/TouchBtn";
-
 	[Fact]
 	public void FirstStartSetsUpANewPlayerAndTheNextStartLoadsIt()
 	{
