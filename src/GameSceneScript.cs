@@ -398,7 +398,7 @@ public class GameSceneScript : MonoBehaviour
         timeImg.Add("onupdate", "TimeImageAni");
         timeImg.Add("onCompleteTarget", this.transform.gameObject);
         timeImg.Add("onComplete", "TimeEffectEnd");
-        timeImg.Add("time", GameManager.CfTime);
+        timeImg.Add("time", GameManager.CfTime * FillValue);
         iTween.ValueTo(this.gameObject, timeImg);
     }
 
@@ -2116,6 +2116,7 @@ public class GameSceneScript : MonoBehaviour
 
         if (DataReader.Instance.GetBoxLevelData(temp.BoxLevel, temp.BoxID).Cost > UserData.Coin)
         {
+            CoinTapState = CoinTapName.BOX;
             PopupControl.Instance.ExceptionPopup();
         }
         else
@@ -2272,7 +2273,7 @@ public class GameSceneScript : MonoBehaviour
         #region 캐싱처리
         UserData.ItemDic = new Dictionary<int, UserData.SaveItemData>();
 
-        for (int i = 0; i < UserData.ItemList.Count; i++)
+        for (int i = 0; i < DataReader.Instance.ItemDataList.Count; i++)
         {
             UserData.ItemDic[UserData.ItemList[i].ID] = UserData.ItemList[i];
         }

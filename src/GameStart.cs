@@ -155,6 +155,8 @@ public static class GameStart
 		space.SpacePrefab.AddComponent<MySpaceItemSc>().ID = new string[] { "0", "0" };
 		space.SpaceBgPrefab = Child(space.gameObject, "SpaceBgPrefab");
 		space.SpaceBgPrefab.AddComponent<MySpaceItemSc>().ID = new string[] { "0", "0" };
+		// A wallpaper slot takes taps only while a wallpaper is picked (SetInstallItem turns its collider on).
+		space.SpaceBgPrefab.AddComponent<BoxCollider>().enabled = false;
 		// Nothing is selected when the screen opens: a destroyed object compares equal to null, as an empty field.
 		space.SelectItem = space.SpaceSelectItem = new GameObject("None");
 		UnityEngine.Object.Destroy(space.SelectItem);

@@ -235,6 +235,7 @@ public class MySpaceItemSc : MonoBehaviour
                 UserData.DeleteItem(int.Parse(strItemCheck), 1);
 
                 AddEquipSlotItemID(strItemCheck);
+                MissionManager.OneDayMissionCheck(5, true);
 
                 ItemData idata = DataReader.Instance.GetItemData(int.Parse(strItemCheck));
                 if (idata.Type == 1)

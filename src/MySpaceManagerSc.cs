@@ -718,6 +718,7 @@ public class MySpaceManagerSc : MonoBehaviour
 
         SetHomeLockLine(sMydata, MyDataIndex);
         SetBuildItem();
+        Completion();
     }
     private void BuildHomeResult()
     {

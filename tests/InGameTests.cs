@@ -140,6 +140,18 @@ public class InGameTests
 	}
 
 	[Fact]
+	public void ACoinBuffCooldownGoesOnAtTheNextStartFromWhereItWas()
+	{
+		using (var game = new GameRun())
+		{
+			game.Start(Story, Attendance, "tap GameSceneScript/CFBtn", "wait 30", "quit");
+			string run = game.Start(Notice, "wait 95", "tap GameSceneScript/CFBtn", Box, "screen", "quit");
+			Assert.Equal("5", GameRun.Label(run, "GameSceneScript/BoxCount"));
+			Assert.DoesNotContain("exception:", run);
+		}
+	}
+
+	[Fact]
 	public void TwelveCoinBuffsInTwoHoursEvenAfterAnAdRewardOnAFirstRun()
 	{
 		using (var game = new GameRun())

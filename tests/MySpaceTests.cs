@@ -117,6 +117,8 @@ public class MySpaceTests
 			Assert.Equal("x0", GameRun.Label(GameRun.Screen(run, 3), Commit + "CashCount"));
 			Assert.Equal("item_10011", Sprite(next, M + "BuildSlot[0]/Image"));
 			Assert.Equal("0/2", Need(next, 0));
+			// The next phase's heart price is worked out anew (x20, as the popup then asks), not the last phase's.
+			Assert.Equal("x20", GameRun.Label(next, M + "BuildItem/HeartOpenBtn/BuyLabel"));
 			Assert.Equal("3,000", GameRun.Label(next, "SideBarSc/CoinCount"));
 			Assert.Equal("10", GameRun.Label(next, "SideBarSc/A_HeartCount"));
 			Assert.DoesNotContain("exception:", run);
@@ -132,30 +134,31 @@ public class MySpaceTests
 			string list = "tap " + M + "ItemScrollGrid/", room = "tap " + M + "HomeGrid/HomePrefab(Clone)";
 			string run = game.Start(Notice, Open, "wait 2", "tap " + M + "TouchBtn", "tap " + M + "BuildBtn", "tap " + Commit + "OkBtn",
 				"wait 3", "tap " + M + "LeftArrow", room, "tap " + M + "TrashBoxBtn",
-				list + "10011", Slot + "0", Slot + "0", Slot + "3", list + "10011", Slot + "0", Slot + "0", "tap " + M + "LiftBtn",
-				list + "10012", BgSlot + "1", "screen",
-				"tap " + M + "BackHomeBtn", room, BgSlot + "1", "tap " + M + "LiftBtn", "screen",
+				list + "10011", BgSlot + "0", Slot + "0", Slot + "0", Slot + "3", list + "10011", Slot + "0", Slot + "0", "tap " + M + "LiftBtn",
+				list + "10012", BgSlot + "0", "screen",
 				list + "10011", Slot + "0", Slot + "0", "tap " + M + "TrashBoxBtn", "screen", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn",
-				list + "10013", "tap " + M + "TrashBoxBtn", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn", list + "10012", BgSlot + "0", "screen",
+				list + "10013", "tap " + M + "TrashBoxBtn", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn", "screen",
 				"tap " + M + "BackHomeBtn", "tap " + M + "RightArrow", "wait 1", "screen", "quit");
-			string placed = GameRun.Screen(run, 0), lifted = GameRun.Screen(run, 1), selling = GameRun.Screen(run, 2), sold = GameRun.Screen(run, 3);
+			string placed = GameRun.Screen(run, 0), selling = GameRun.Screen(run, 1), sold = GameRun.Screen(run, 2);
 			Assert.Contains("tap: " + M + "LeftArrow is inactive", run);
 			Assert.Contains("tap: " + M + "TrashBoxBtn has its collider disabled", run);
+			// A chair picked from the list doesn't go into a wallpaper slot.
+			Assert.Contains("tap: " + M + "SpaceBgGrid/SpaceBgPrefab(Clone)#0 has its collider disabled", run);
 			Assert.DoesNotContain("HomeShadow = home_01", placed);
 			Assert.Equal("1", GameRun.Label(placed, M + "ItemScrollGrid/10011/Count"));
 			Assert.Null(GameRun.Label(placed, M + "ItemScrollGrid/10012/Count"));
 			Assert.Equal("item_10011", Sprite(placed, M + "SpaceGrid/SpacePrefab(Clone)/Image[0]"));
 			Assert.Equal("item_10012", Sprite(placed, M + "SpaceBgGrid/SpaceBgPrefab(Clone)/Image[0]"));
-			Assert.Equal("1", GameRun.Label(lifted, M + "ItemScrollGrid/10012/Count"));
-			Assert.Null(Sprite(lifted, M + "SpaceBgGrid/SpaceBgPrefab(Clone)/Image[0]"));
 			Assert.Contains("popup: ItemDestroyPopup", selling);
 			Assert.Equal("x10", GameRun.Label(selling, "PopupControl/POPUP_ROUTE/ItemDestroyPopup/ItemCost"));
 			Assert.Equal("620", GameRun.Label(sold, "SideBarSc/CoinCount"));
 			Assert.Null(GameRun.Label(sold, M + "ItemScrollGrid/10011/Count"));
 			Assert.Null(GameRun.Label(sold, M + "ItemScrollGrid/10013/Count"));
-			Assert.Equal("item_10051", Sprite(GameRun.Screen(run, 4), M + "BuildSlot[0]/Image"));
+			Assert.Equal("item_10051", Sprite(GameRun.Screen(run, 3), M + "BuildSlot[0]/Image"));
 			Assert.Equal("0;0;0;10011;0;0 10012;0", Saved<List<UserData.SaveMySpaceData>>(game, "UserMySpace",
 				l => string.Join(";", l[0].EquipSlotItemID) + " " + string.Join(";", l[0].EquipSlotBgItemID)));
+			// Placing from the list counts for the daily 110005 (아이템 놓기).
+			Assert.Equal("True", Saved<List<MissionData>>(game, "Mission", m => m[0].OneDayMission[5].Indemnify[0].Clear.ToString()));
 			Assert.DoesNotContain("exception:", run);
 		}
 	}

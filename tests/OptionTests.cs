@@ -48,16 +48,22 @@ public class OptionTests
 	[Fact]
 	public void CloudLoadBringsTheCloudSavedProgressBackAfterTheSceneReloads()
 	{
-		using (var game = new GameRun())
+		using (GameRun game = Player())
 		{
-			string first = game.Start(Cmds(Story, Attendance, Options, O + "LoadBtn", "screen", O + "BackBtn", OpenBox,
-				Options, O + "SaveBtn", O + "BackBtn", OpenBox, "screen", Options, O + "LoadBtn", "wait 1", "screen", "quit"));
+			// My Space's first phase reads the count of item 10011 through UserData.ItemDic; at Lv.400 one tap opens a box,
+			// the first a new item, the second a duplicate that is traded for its coins.
+			game.EditSave<Hashtable>("AutoLevelData", h => h["AutoLevel"] = 400);
+			game.EditSave<List<UserData.SaveItemData>>("ItemData", l => l.First(i => i.ID == 10011).Count = 3);
+			string first = game.Start(Cmds(Notice, Options, O + "LoadBtn", "screen", O + "BackBtn", Box, "wait 3", "tap " + Pop + "GetItemPopup/OKBtn",
+				Options, O + "SaveBtn", O + "BackBtn", Box, "wait 3", "tap " + Pop + "SelectPopup/GoldBtn", "wait 2", "screen", Options, O + "LoadBtn", "wait 1", "screen",
+				Notice, "tap SideBarSc/MySpeace", "wait 2", "screen", "quit"));
 			Assert.Contains("popup: OptionPopup", GameRun.Screen(first, 0));
 			Assert.Contains("play games: saved game written", first);
-			Assert.Equal("20", GameRun.Label(GameRun.Screen(first, 1), Coins));
+			Assert.Equal("30", GameRun.Label(GameRun.Screen(first, 1), Coins));
 			Assert.Contains("play games: saved game read", first);
 			Assert.Contains("popup: AdvertisingPopup", GameRun.Screen(first, 2));
 			Assert.Equal("10", GameRun.Label(GameRun.Screen(first, 2), Coins));
+			Assert.Equal("3/1", GameRun.Label(GameRun.Screen(first, 3), "MySpaceManagerSc/BuildSlot[0]/Count"));
 			Assert.DoesNotContain("exception:", first);
 
 			string second = game.Start("screen", "quit");

@@ -66,14 +66,18 @@ public class ScreenTests
 		{
 			game.Money(399, 10);
 			game.EditSave<List<UserData.SaveBoxLevel>>("BoxLavel", b => { b[0].BoxLevel = 4; b[0].TouchCount = 38; });
+			// A box bought with coins in the shop first: the shortage is still said in coins.
 			string run = game.Start(Notice, "tap SideBarSc/PromoteBtn", "wait 2", "tap GameSceneScript/PromoteLavelBtn",
-				Box, Box, Box, "tap GameSceneScript/PromoteLavelBtn", "screen", "quit");
+				Box, Box, Box, "tap SideBarSc/ShopBtn", "wait 2", "tap ShopSc/TapWindow[0]/ScrollView/Center/001/Btn/1001",
+				"tap " + Pop + "BuyPopup/OkBtn", "tap SideBarSc/BackBtn", "wait 2", "tap SideBarSc/PromoteBtn", "wait 2",
+				"tap GameSceneScript/PromoteLavelBtn", "screen", "quit");
 			Assert.Contains("PromoteLavelBtn has its collider disabled", run);
 			string screen = GameRun.Screen(run, 0);
 			Assert.Contains("popup: ExceptionPopup", screen);
 			Assert.Equal("40/40", GameRun.Label(screen, "GameSceneScript/PromoteExp/Exp/Label"));
 			Assert.Equal("Lv.4", GameRun.Label(screen, "GameSceneScript/Promote_Level"));
-			Assert.Equal("399", GameRun.Label(screen, "SideBarSc/CoinCount"));
+			Assert.Equal("299", GameRun.Label(screen, "SideBarSc/CoinCount"));
+			Assert.Equal("보유중인 코인 부족해요. 코인을 조금 더 모아 오세요.", GameRun.Label(screen, Pop + "ExceptionPopup/InfoText"));
 			Assert.DoesNotContain("exception:", run);
 		}
 	}
