@@ -1,4 +1,5 @@
-// Stand-in for the rewarded-video ad service: an ad shows and finishes at once.
+// Stand-in for the rewarded-video ad service: an ad shows and finishes at once; as on a phone,
+// its result reaches the game afterwards, on the next frame.
 using System;
 
 public static class Advertisement
@@ -6,6 +7,6 @@ public static class Advertisement
 	public static void ShowRewarded(Action<bool> finished)
 	{
 		UnityEngine.Player.Print("ad: rewarded ad shown, finished");
-		finished(true);
+		UnityEngine.Player.NextFrame(() => finished(true));
 	}
 }

@@ -59,6 +59,7 @@ internal static class Host
 		GameObject g = Find(path);
 		if ((object)g == null) { Player.Print("tap: no object at " + path); return; }
 		if (!g.activeInHierarchy) { Player.Print("tap: " + path + " is inactive"); return; }
+		if (Covered(g, "tap: " + path)) return;
 		foreach (Component c in g.comps)
 			if (c is BoxCollider && !((BoxCollider)c).enabled) { Player.Print("tap: " + path + " has its collider disabled"); return; }
 		Player.Send(g, "OnPress", true, true);
@@ -73,8 +74,25 @@ internal static class Host
 		string path = sp < 0 ? rest.Trim() : rest.Substring(0, sp);
 		GameObject g = Find(path);
 		if ((object)g == null) { Player.Print("type: no object at " + path); return; }
+		if (Covered(g, "type: " + path)) return;
 		g.GetComponent<UIInput>().Type(sp < 0 ? "" : rest.Substring(sp + 1));
 		Player.Frame();
+	}
+
+	// A popup open under PopupControl/POPUP_ROUTE is a dialog over the whole screen: its backdrop takes
+	// every touch outside it.
+	static bool Covered(GameObject g, string what)
+	{
+		GameObject route = Find("PopupControl/POPUP_ROUTE");
+		if ((object)route == null) return false;
+		foreach (GameObject popup in Kids(route))
+		{
+			if (popup.destroyed || !popup.activeInHierarchy) continue;
+			for (Transform t = g.transform; (object)t != null; t = t.p) if ((object)t.go == popup) return false;
+			Player.Print(what + " is covered by " + popup.name);
+			return true;
+		}
+		return false;
 	}
 
 	static void Screen()

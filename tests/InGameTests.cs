@@ -158,10 +158,13 @@ public class InGameTests
 		{
 			string run = game.Start(Cmds(new[] { Story, Attendance }, Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/CFBtn"),
 				Enumerable.Range(0, 11).SelectMany(i => new[] { "tap GameSceneScript/CFBtn", "wait 121" }),
-				new[] { "tap GameSceneScript/CFBtn", Box, "screen", "wait 121", "tap GameSceneScript/CFBtn", Box, "screen", "quit" }));
+				new[] { "tap GameSceneScript/CFBtn", Box, "screen", "wait 121", "tap GameSceneScript/CFBtn", Box, "screen",
+					"wait 7300", "tap GameSceneScript/CFBtn", Box, "screen", "quit" }));
 			Assert.Equal("5", GameRun.Label(GameRun.Screen(run, 2), "GameSceneScript/BoxCount"));
 			// The thirteenth finds no slot left: the ad shows, the taps stay single.
 			Assert.Equal("4", GameRun.Label(GameRun.Screen(run, 3), "GameSceneScript/BoxCount"));
+			// Two hours on, the slots are free again and a five-fold tap empties the box.
+			Assert.Equal("0", GameRun.Label(GameRun.Screen(run, 4), "GameSceneScript/BoxCount"));
 			Assert.DoesNotContain("exception:", run);
 		}
 	}
@@ -174,7 +177,7 @@ public class InGameTests
 			game.Start(Story, Attendance, "quit");
 			// A wooden box of twenty taps, bought earlier.
 			game.EditSave<Hashtable>("UsingBoxData", box => { box["BoxID"] = 1001; box["TouchCount"] = 20; });
-			string run = game.Start("tap GameSceneScript/AutoBtn", "wait 3.1", "screen", "tap SideBarSc/OptionBtn", "wait 5", "screen",
+			string run = game.Start(Notice, "tap GameSceneScript/AutoBtn", "wait 3.1", "screen", "tap SideBarSc/OptionBtn", "wait 5", "screen",
 				R + "OptionPopup/BackBtn", "wait 10", "screen", "wait 5", "screen", "quit");
 			Assert.Equal("17", GameRun.Label(GameRun.Screen(run, 0), "GameSceneScript/BoxCount"));
 			// The tap under way when the options opened still lands, then none until they close.
@@ -190,9 +193,10 @@ public class InGameTests
 	{
 		using (var game = new GameRun())
 		{
-			// Gauge full after a thousand taps: 104 boxes here, as some critical taps empty a box sooner.
+			// Gauge full after a thousand taps: 104 boxes here, as some critical taps empty a box sooner; the 20th asks for a review.
 			string run = game.Start(Cmds(new[] { Story, Attendance, "tap GameSceneScript/FeverTouchIcon", "screen" },
-				Enumerable.Range(0, 104).SelectMany(i => Enumerable.Repeat(Box, 10).Concat(new[] { "wait 1.7", R + "GetItemPopup/OKBtn", R + "SelectPopup/CollectionBtn" })),
+				Enumerable.Range(0, 104).SelectMany(i => Enumerable.Repeat(Box, 10).Concat(new[] { "wait 1.7", R + "GetItemPopup/OKBtn", R + "SelectPopup/CollectionBtn" })
+					.Concat(i == 19 ? new[] { "wait 2", R + "ReviewPopup/CancelBtn" } : new string[0])),
 				new[] { "screen", "tap GameSceneScript/FeverTouchIcon", "screen" }, Enumerable.Repeat(Box, 55),
 				// The fever box's ten seconds run in steps of 0.05 s that each take three 0.02 s frames.
 				new[] { "screen", "wait 11", "screen", R + "FeverPopup/OKBtn", "screen", "quit" }));
@@ -223,7 +227,7 @@ public class InGameTests
 			string run = game.Start(Cmds(new[] { Attendance },
 				Enumerable.Range(0, 3).SelectMany(i => Enumerable.Repeat(Box, 10).Concat(new[] { "wait 1.7", R + "GetItemPopup/OKBtn", R + "SelectPopup/CollectionBtn" })),
 				new[] { "tap GameSceneScript/HandUpgradeBtn", R + "AutoEnchantPopup/OKBtn", R + "AutoEnchantPopup/CancelBtn", Box, Box, "screen", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit" }));
-			string next = game.Start("screen", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit");
+			string next = game.Start(Notice, "screen", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit");
 			string before = GameRun.Screen(run, 0), after = GameRun.Screen(next, 0);
 			// Three boxes' coins less the upgrade, the day's hearts, the box part-opened, the hammer part-used.
 			string[] paths = { "SideBarSc/CoinCount", "SideBarSc/A_HeartCount", "GameSceneScript/BoxCount", "GameSceneScript/EquipHandCount" };

@@ -244,9 +244,9 @@ public class ShopTests
 			const string Info = Pop + "ExceptionPopup/InfoText";
 			string output = Shop(game, "tap " + Boxes + "001/Btn/1001", "tap " + Buy + "OkBtn", "screen", "tap " + Pop + "ExceptionPopup/OKBtn",
 				"tap " + Boxes + "004/Btn/1004", "tap " + Buy + "OkBtn", "screen", "tap " + Pop + "ExceptionPopup/BackBtn",
-				"tap ShopSc/Box_TapBtn/PromoteBox", "tap " + Boxes + "2/Btn/2", "tap " + Buy + "OkBtn", "screen",
+				"tap ShopSc/Box_TapBtn/PromoteBox", "tap " + Boxes + "2/Btn/2", "tap " + Buy + "OkBtn", "screen", "tap " + Pop + "ExceptionPopup/OKBtn",
 				"tap ShopSc/ShopWindow/TapMenu/Implement", "tap ShopSc/TapWindow[1]/ScrollView/Center/1_2001/Btn/2001", "tap " + Buy + "OkBtn", "screen",
-				"tap ShopSc/ShopWindow/TapMenu/Etc", "tap " + Etc + "130002/Btn/130002", "tap " + Etc1 + "ArrowR", "tap " + Etc1 + "OkBtn", "screen");
+				"tap " + Pop + "ExceptionPopup/OKBtn", "tap ShopSc/ShopWindow/TapMenu/Etc", "tap " + Etc + "130002/Btn/130002", "tap " + Etc1 + "ArrowR", "tap " + Etc1 + "OkBtn", "screen");
 			string[] messages = Enumerable.Range(0, 5).Select(n => GameRun.Label(GameRun.Screen(output, n), Info)).ToArray();
 			Assert.Equal(new[] { CoinsShort, HeartsShort, HeartsShort, CoinsShort, CoinsShort }, messages);
 			string last = GameRun.Screen(output, 4);

@@ -20,6 +20,7 @@ namespace UnityEngine
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Coroutine, string>> invokes = new List<KeyValuePair<Coroutine, string>>();
+		static readonly List<Action> nextFrame = new List<Action>();
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static readonly HashSet<GameObject> registered = new HashSet<GameObject>();
 		static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
@@ -62,7 +63,7 @@ namespace UnityEngine
 		static void Reset()
 		{
 			foreach (GameObject g in objs) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
-			objs.Clear(); all.Clear(); doomed.Clear(); routines.Clear(); invokes.Clear();
+			objs.Clear(); all.Clear(); doomed.Clear(); routines.Clear(); invokes.Clear(); nextFrame.Clear();
 			frame = 0; clock = levelStart = 0; loadPending = quit = false;
 			PlayerPrefs.Reset();
 			Random.Reset();
@@ -74,6 +75,9 @@ namespace UnityEngine
 			if (quit) return;
 			frame++;
 			clock = frame * (double)Step;
+			Action[] answers = nextFrame.ToArray();
+			nextFrame.Clear();
+			foreach (Action a in answers) Safe(a);
 			for (int i = 0; i < all.Count; i++)
 			{
 				Component c = all[i];
@@ -322,6 +326,9 @@ namespace UnityEngine
 		{
 			invokes.Add(new KeyValuePair<Coroutine, string>(new Coroutine { owner = owner, frame = frame + 1, at = clock + time }, name));
 		}
+
+		// A service's answer that arrives after the call that asked for it: at the start of the next frame.
+		internal static void NextFrame(Action a) { nextFrame.Add(a); }
 
 		internal static void Safe(Action a)
 		{
