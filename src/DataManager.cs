@@ -290,7 +290,7 @@ public class DataManager : MonoBehaviour {
         System.DateTime nowTime = System.DateTime.Now;
         System.DateTime inTime = UserData.UserLogInTime;
         System.TimeSpan loginCoolCheck = nowTime - inTime;
-        float initCoolDate = (loginCoolCheck.Days * 12f * 60f * 60f) + (loginCoolCheck.Hours * 60 * 60) + (loginCoolCheck.Minutes * 60) + (loginCoolCheck.Seconds);
+        float initCoolDate = (loginCoolCheck.Days * 24f * 60f * 60f) + (loginCoolCheck.Hours * 60 * 60) + (loginCoolCheck.Minutes * 60) + (loginCoolCheck.Seconds);
         float leftTime = 0;
 
         if (7200 <= initCoolDate)
@@ -1442,7 +1442,7 @@ public class DataManager : MonoBehaviour {
             for (int i = 0; i < DataReader.Instance.OneDayMissionDataList.Count; i++)
             {
                 MissionData.ONE_DAY_MISSION csv = DataReader.Instance.OneDayMissionDataList[i];
-                if (UserData.Mission.Count > 0)
+                if (UserData.Mission.Count > 0 && UserData.Mission[0].OneDayMission.Count > i)
                 {
                     UserData.Mission[0].OneDayMission[i].Explain = csv.Explain;
                     UserData.Mission[0].OneDayMission[i].DataID = csv.DataID;

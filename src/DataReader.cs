@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 
@@ -356,10 +357,10 @@ public class DataReader
             A.Level = Convert.ToInt32(br.ReadString());
             A.MaxLevel = Convert.ToInt32(br.ReadString());
             A.TouchCount = Convert.ToInt32(br.ReadString());
-            // TouchTime and TouchSpeed are parsed as floats with Convert.ToSingle, which follows
-            // the current culture's decimal separator.
-            A.TouchTime = Convert.ToSingle(br.ReadString());
-            A.TouchSpeed = Convert.ToSingle(br.ReadString());
+            // TouchTime and TouchSpeed are parsed as floats with Convert.ToSingle, with a dot as the
+            // decimal separator whatever the device's culture.
+            A.TouchTime = Convert.ToSingle(br.ReadString(), CultureInfo.InvariantCulture);
+            A.TouchSpeed = Convert.ToSingle(br.ReadString(), CultureInfo.InvariantCulture);
             A.UpgradeCost = Convert.ToInt32(br.ReadString());
             A.UseCost = Convert.ToInt32(br.ReadString());
 
@@ -380,10 +381,10 @@ public class DataReader
             B.BoxID = Convert.ToInt32(br.ReadString());
             B.TouchCount = Convert.ToInt32(br.ReadString());
             // BoxTouchCount, WeaponTouchCount and FeverCritical are floats, parsed with the same
-            // culture rule as the auto section.
-            B.BoxTouchCount = Convert.ToSingle(br.ReadString());
-            B.WeaponTouchCount = Convert.ToSingle(br.ReadString());
-            B.FeverCritical = Convert.ToSingle(br.ReadString());
+            // invariant culture as the auto section.
+            B.BoxTouchCount = Convert.ToSingle(br.ReadString(), CultureInfo.InvariantCulture);
+            B.WeaponTouchCount = Convert.ToSingle(br.ReadString(), CultureInfo.InvariantCulture);
+            B.FeverCritical = Convert.ToSingle(br.ReadString(), CultureInfo.InvariantCulture);
             B.ItemType = Convert.ToInt32(br.ReadString());
             B.ItemIndex = Convert.ToInt32(br.ReadString());
             B.Cost = Convert.ToInt32(br.ReadString());

@@ -80,7 +80,7 @@ public class DriveData : MonoBehaviour {
 
 		for(int i=0;i<UserData.RoomList.Count;++i)
 		{
-			UserData.SaveRoomData c = UserData.RoomList[i];
+			UserData.SaveRoomData c = new UserData.SaveRoomData();
 
 			c.ID 				= UserData.RoomList[i].ID;
 			c.Own				= UserData.RoomList[i].Own;
@@ -189,7 +189,7 @@ public class DriveData : MonoBehaviour {
 
 		for(int i=0;i<UserData.bLevel.Count;++i)
 		{
-			UserData.SaveBoxLevel	eData = UserData.bLevel[i];
+			UserData.SaveBoxLevel	eData = new UserData.SaveBoxLevel();
 
 			eData.BoxType			= UserData.bLevel[i].BoxType;
 			eData.BoxLevel 			= UserData.bLevel[i].BoxLevel;

@@ -28,7 +28,7 @@ public class GachaData {
 	{
 		ID 				= data_.ID;
 		TYPE 			= data_.TYPE;
-		item  			= data_.item;
+		item  			= new List<ITEM>(data_.item);
 	}
 	
 

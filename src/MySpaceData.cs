@@ -42,6 +42,8 @@ public class MySpaceData {
 	public MySpaceData(MySpaceData data_)
 	{
 		ID 							= data_.ID;
+		Type 						= data_.Type;
+		Phase 						= data_.Phase;
 		Name 						= data_.Name;
 		Image 						= data_.Image;
 		

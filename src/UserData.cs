@@ -387,7 +387,7 @@ public static class UserData
             }
         }
 
-        return true;
+        return false;
     }
 
     /// <summary>

@@ -153,6 +153,8 @@ public class ScreenTests
 			Assert.Null(GameRun.Label(GameRun.Screen(first, 1), Daily + "110001/label"));
 
 			game.Money(600, 10);
+			// A save from before the last daily was added: the load appends it from the table.
+			game.EditSave<List<MissionData>>("Mission", m => m[0].OneDayMission.RemoveAt(7));
 			string second = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[0]/Info/1", Ok, "wait 5",
 				"tap JobSc/Job[0]/Info/1", "tap SideBarSc/MissionBtn", "wait 2", "tap MissionSc/TopBtn[1]", "screen",
 				"tap " + Feats + "16_110014/Type1Btn", "screen", "quit");
