@@ -91,7 +91,7 @@ public class CouponPopupSc : MonoBehaviour {
 
 	void GetItemPopupSetInfo(string code)
 	{
-		// The reward is granted here, after CouponUse(text, true). Types other than 2, 3 and 4
+		// The reward is granted here, after CouponUse(text, true). Types other than 1 to 4
 		// leave the image and label from the last reward.
 		CouponData data = DataReader.Instance.GetCouponData(code);
 		//1 : 무기, 2 : 기타, 3 : 배경, 4 : 아이템
@@ -120,6 +120,14 @@ public class CouponPopupSc : MonoBehaviour {
 			ItemLabel.text = _data.Name;
 
 			DataManager.GetPromoteItem(data.GetItemID);
+		} else if(data.GetItemType == 1){ // 무기
+			ItemImage.atlas = GameItemAtlas;
+			ImplementData _data = DataReader.Instance.GetImplementData(data.GetItemID);
+			ItemImage.spriteName = _data.Image;
+			ItemLabel.text = _data.Name;
+
+			// The weapon is equipped as when it is bought in the shop.
+			GameSceneScript.Instance.EquipHand(data.GetItemID);
 		}
 	}
 

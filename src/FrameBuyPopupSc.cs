@@ -1,7 +1,8 @@
 /*
  * Confirms buying a room frame. SetFrameBuyPopup stores the RoomDataList index and shows the cost
  * with a cash or jewel icon chosen by GoodsType. Start wires the buttons by method name through
- * UIButtonMessage. BuyBtnClicked compares and deducts UserData.Coin, passes the index to
+ * UIButtonMessage. BuyBtnClicked compares and deducts UserData.Jewel for GoodsType 1 and
+ * UserData.Coin otherwise, passes the index to
  * MySpaceSc.BuyFrame and refreshes the side bar.
  */
 using UnityEngine;
@@ -71,9 +72,12 @@ public class FrameBuyPopupSc : MonoBehaviour {
 
 		// An exact balance is enough. On a shortfall this popup closes before the exception popup
 		// opens.
-		if(UserData.Coin >= DataReader.Instance.RoomDataList[RoomIndex].Cost)
+		if((DataReader.Instance.RoomDataList[RoomIndex].GoodsType == 1 ? UserData.Jewel : UserData.Coin) >= DataReader.Instance.RoomDataList[RoomIndex].Cost)
 		{
-			UserData.Coin -= DataReader.Instance.RoomDataList[RoomIndex].Cost;
+			if(DataReader.Instance.RoomDataList[RoomIndex].GoodsType == 1)
+				UserData.Jewel -= DataReader.Instance.RoomDataList[RoomIndex].Cost;
+			else
+				UserData.Coin -= DataReader.Instance.RoomDataList[RoomIndex].Cost;
 			
 			MySpaceSc.Instance.BuyFrame(RoomIndex);
 			

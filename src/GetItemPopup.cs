@@ -75,7 +75,7 @@ public class GetItemPopup : MonoBehaviour {
 				CFBtn.transform.FindChild("BackImage").gameObject.SetActive(true);
 			}
 		} else {
-			// The fill is 1 minus the share of CfTime still left on the cooldown.
+			// GResultCool counts the seconds gone, so the fill is the share of CfTime still left.
 			FillValue = 1f - UserData.GCool.GResultCool / GameManager.CfTime;
 			CFBtn.transform.FindChild("BackImage").gameObject.SetActive(true);
 			// Reward 10093 keeps the gauge full with no tween, which matches GetItemSet showing
@@ -114,8 +114,8 @@ public class GetItemPopup : MonoBehaviour {
 		CFBtn.transform.FindChild("BackImage").GetComponent<UISprite>().fillAmount = value;
 	}
 	void TimeEffectEnd() {
-		// Resets GResultCool to the full CfTime, hides the gauge and puts its fill back to 1 for
-		// the next run.
+		// Sets GResultCool to the full CfTime, which CFTimeSc takes as finished and zeroes, hides
+		// the gauge and puts its fill back to 1 for the next run.
 		UserData.GCool.GResultCool = GameManager.CfTime;
 		CFBtn.transform.FindChild("BackImage").gameObject.SetActive(false);
 		CFBtn.transform.FindChild("BackImage").GetComponent<UISprite>().fillAmount = 1f;
@@ -220,6 +220,8 @@ public class GetItemPopup : MonoBehaviour {
 	// 쿨타임 버튼 눌렀을 때 쿨타임 시작
 	void CFClick(GameObject obj) {
 				SoundManager.EffectPlaySound( obj, SoundManager.SoundType.BTN_BASE );
+		// No slot while the cooldown runs or all twelve are used: the gauge covers the button.
+		if (Temp == null) return;
 		UIManager.Instance._Gold = CFCost;
 
 		// The click time is recorded on the saved slot before CFTimeSc starts the timer and the

@@ -87,7 +87,7 @@ public class SelectPopup : MonoBehaviour {
         }
         else
         {
-			// FillValue is the elapsed share of the cooldown: with CfTime 60 and 15 left, 1 -
+			// FillValue is the share of the cooldown still left: with CfTime 60 and 15 gone, 1 -
 			// 15/60 = 0.75.
 			FillValue = 1f - (UserData.GCool.GResultCool / GameManager.CfTime);
             Debug.Log(FillValue);
@@ -140,8 +140,8 @@ public class SelectPopup : MonoBehaviour {
 
     void TimeEffectEnd()
     {
-        // Restores the full cooldown value, hides the overlay and resets its fill to 1 for the
-        // next tween.
+        // Sets the full cooldown value, which CFTimeSc takes as finished and zeroes, hides the
+        // overlay and resets its fill to 1 for the next tween.
         UserData.GCool.GResultCool = GameManager.CfTime;
 		CFBtn.transform.FindChild("BackImage").gameObject.SetActive(false);
         CFBtn.transform.FindChild("BackImage").GetComponent<UISprite>().fillAmount = 1f;
@@ -266,7 +266,8 @@ public class SelectPopup : MonoBehaviour {
 	{
 		SoundManager.EffectPlaySound(obj, SoundManager.SoundType.BTN_BASE);
 		// CFCost is handed to UIManager before the cooldown timers start and the result is
-		// cleared.
+		// cleared. No slot while the cooldown runs or all twelve are used: the gauge covers the button.
+		if (Temp == null) return;
 		UIManager.Instance._Gold = CFCost;
         Temp.ClickTime = DateTime.Now;
         CFTimeSc.Instance.StartTime(false);

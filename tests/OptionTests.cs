@@ -81,7 +81,8 @@ public class OptionTests
 				"type " + C + "CodeInput HEART100", "tap " + C + "OkBtn", "screen",
 				"type " + C + "CodeInput heart100", "tap " + C + "OkBtn", "screen",
 				"type " + C + "CodeInput EVENTBG", "tap " + C + "OkBtn", "screen",
-				"type " + C + "CodeInput PROMOTE1", "tap " + C + "OkBtn", "screen", "quit");
+				"type " + C + "CodeInput PROMOTE1", "tap " + C + "OkBtn", "screen",
+				"type " + C + "CodeInput TOOL2001", "tap " + C + "OkBtn", "screen", "quit");
 			Assert.Equal("없는 쿠폰 코드 입니다.", GameRun.Label(GameRun.Screen(first, 0), C + "ResultLael"));
 			string granted = GameRun.Screen(first, 1);
 			Assert.Null(GameRun.Label(granted, C + "ResultLael"));
@@ -92,6 +93,9 @@ public class OptionTests
 			Assert.Equal("없는 쿠폰 코드 입니다.", GameRun.Label(GameRun.Screen(first, 3), C + "ResultLael"));
 			Assert.Contains("sprite BackgroundSc/BG = bg_event_01", GameRun.Screen(first, 4));
 			Assert.Contains("sprite " + C + "ItemImage = pitem_7012", GameRun.Screen(first, 5));
+			// A tool is equipped.
+			Assert.Equal("망치", GameRun.Label(GameRun.Screen(first, 6), C + "ItemLabel"));
+			Assert.Equal("20회", GameRun.Label(GameRun.Screen(first, 6), "GameSceneScript/EquipHandCount"));
 			Assert.DoesNotContain("exception:", first);
 
 			string second = game.Start(Notice, Options, O + "CouponBtn", "type " + C + "CodeInput HEART100", "tap " + C + "OkBtn", "screen", "quit");
