@@ -286,11 +286,11 @@ public class GameSceneScript : MonoBehaviour
                     }
                     else
                     {
-                        int Data0 = int.Parse(UserData.Advertising);
-                        int Data1 = int.Parse(strDate);
+                        DateTime Data0 = DateTime.ParseExact(UserData.Advertising, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                        DateTime Data1 = DateTime.ParseExact(strDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
                         // 팝업 체크 및 활성화
-                        if (Data0 + 7 < Data1)
+                        if (Data0.AddDays(7) < Data1)
                         {
                             PopupControl.Instance.AdvertisingPopup();
                         }
@@ -1060,7 +1060,7 @@ public class GameSceneScript : MonoBehaviour
 
     public int CriticalCheck(int Damage)
     {
-        int Count = UnityEngine.Random.Range(0, 101);
+        int Count = UnityEngine.Random.Range(1, 101);
 
         if (Count <= KitCritical)
         {
@@ -1228,7 +1228,7 @@ public class GameSceneScript : MonoBehaviour
                     IsFever_Count += result;
 
                     // 피버 보너스
-                    FerverBonusBox();
+                    FerverBonusBox(result);
 
                     if (isFever)
                     {
@@ -1322,9 +1322,9 @@ public class GameSceneScript : MonoBehaviour
         else
         {
             if (!isFever)
-                BoxImage.spriteName = BoxImage.spriteName.TrimEnd("_cry".ToCharArray());
+                BoxImage.spriteName = BoxImage.spriteName.Replace("_cry", string.Empty);
             else
-                FeverBox.spriteName = FeverBox.spriteName.TrimEnd("_cry".ToCharArray());
+                FeverBox.spriteName = FeverBox.spriteName.Replace("_cry", string.Empty);
 
             HandImage.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -25));
         }
@@ -1332,11 +1332,11 @@ public class GameSceneScript : MonoBehaviour
     #endregion
 
     #region 피버 보너스 체크 로직
-    public void FerverBonusBox()
+    public void FerverBonusBox(int add)
     {
         if (IsFever_Count < 200)
         {
-            if (IsFever_Count % 50 == 0)
+            if (IsFever_Count % 50 < add)
             {
                 IsFerver_Bonus_Box += 50;
 
@@ -1351,7 +1351,7 @@ public class GameSceneScript : MonoBehaviour
         }
         else
         {
-            if (IsFever_Count % 50 == 0)
+            if (IsFever_Count % 50 < add)
             {
                 IsFerver_Bonus_Box += 100;
 

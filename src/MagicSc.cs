@@ -174,7 +174,7 @@ public class MagicSc : MonoBehaviour
             //아이템 셋 중 한개 선택
             int random = UnityEngine.Random.Range(0, gaData.Count);
 
-            int randomProb = UnityEngine.Random.Range(0, 10001);
+            int randomProb = UnityEngine.Random.Range(0, 10000);
             int min = 0;
             int max = 0;
 

@@ -223,7 +223,7 @@ public class MissionSc : MonoBehaviour {
 	{	
 		int index = GetBoxIndex;
 		GetBox[index].SetActive(true);
-		GetBox[index].transform.parent = from;
+		GetBox[index].transform.parent = from.parent;
 		GetBox[index].transform.localPosition = Vector3.zero;
 		GetBox[index].GetComponent<TweenPosition>().from = new Vector3(from.localPosition.x, from.localPosition.y + 30, from.localPosition.z);
 		GetBox[index].GetComponent<TweenPosition>().to = new Vector3(from.localPosition.x, from.localPosition.y + 100, from.localPosition.z);

@@ -29,8 +29,8 @@ public class TutorialPopupSc : MonoBehaviour {
 
 	void BackBtnClick(GameObject obj)
 	{
-		// Builds today's date as the year followed by a two-digit month and a two-digit day, so
-		// the whole thing parses as one int.
+		// Builds today's date as the year followed by a two-digit month and a two-digit day, the
+		// form the stored date has.
 		string Date = DateTime.Now.Year + System.String.Format("{0:00}", DateTime.Now.Month) + System.String.Format("{0:00}", DateTime.Now.Day);
 		if(string.IsNullOrEmpty(UserData.Advertising))
 		{
@@ -38,11 +38,11 @@ public class TutorialPopupSc : MonoBehaviour {
 		}
 		else
 		{
-			int SetDate = int.Parse(UserData.Advertising);
-			int NowDate = int.Parse(Date);
-			// The advertising pop-up opens when nothing is stored, or when the stored value plus 7
-			// is below today's number. Otherwise the tutorial just closes.
-			if((SetDate + 7) < NowDate)
+			DateTime SetDate = DateTime.ParseExact(UserData.Advertising, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+			DateTime NowDate = DateTime.ParseExact(Date, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+			// The advertising pop-up opens when nothing is stored, or when more than 7 days have
+			// passed since the stored date. Otherwise the tutorial just closes.
+			if(SetDate.AddDays(7) < NowDate)
 			{
 				PopupControl.Instance.AdvertisingPopup();
 			}

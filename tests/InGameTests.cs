@@ -65,9 +65,9 @@ public class InGameTests
 		using (var game = new GameRun())
 		{
 			string run = game.Start(Cmds(new[] { Story, Attendance },
-				Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/CFBtn"), Open(R + "GetItemPopup/OKBtn"),
+				Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/CFBtn"), Open(R + "GetItemPopup/CFBtn", R + "GetItemPopup/OKBtn"),
 				Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/OKBtn"), Open(R + "GetItemPopup/OKBtn"),
-				Open(R + "SelectPopup/GoldBtn", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit")));
+				Open(R + "SelectPopup/CFBtn", R + "SelectPopup/GoldBtn", "tap SideBarSc/CollectionBtn", "wait 2", "screen", "quit")));
 			string dud = GameRun.Screen(run, 0), ad = GameRun.Screen(run, 1), afterAd = GameRun.Screen(run, 2);
 			Assert.Equal("이 꽝이 자네 꽝인가?", GameRun.Label(dud, "PopupControl/POPUP_ROUTE/GetItemPopup/StateLabel"));
 			Assert.Equal("x0", GameRun.Label(dud, "PopupControl/POPUP_ROUTE/GetItemPopup/GoldCount"));
@@ -81,6 +81,7 @@ public class InGameTests
 			Assert.Equal("꽃무늬 벽지", GameRun.Label(GameRun.Screen(run, 3), "PopupControl/POPUP_ROUTE/GetItemPopup/ItemName"));
 			string twice = GameRun.Screen(run, 6), end = GameRun.Screen(run, -1);
 			Assert.Equal("하... 1개 있는데 또 나왔네...", GameRun.Label(twice, "PopupControl/POPUP_ROUTE/SelectPopup/StateLabel"));
+			// The ad buttons tapped while the ad's cooldown ran did nothing.
 			Assert.Equal("100", GameRun.Label(end, "SideBarSc/CoinCount"));
 			Assert.Equal("1/1", GameRun.Label(end, "CollectionSc/CollectionGrid/2/Item_2/Count"));
 			Assert.DoesNotContain("exception:", run);
@@ -231,15 +232,16 @@ public class InGameTests
 			string before = GameRun.Screen(run, 0), after = GameRun.Screen(next, 0);
 			// Three boxes' coins less the upgrade, the day's hearts, the box part-opened, the hammer part-used.
 			string[] paths = { "SideBarSc/CoinCount", "SideBarSc/A_HeartCount", "GameSceneScript/BoxCount", "GameSceneScript/EquipHandCount" };
-			Assert.Equal(new[] { "20", "20", "4", "5회" }, paths.Select(p => GameRun.Label(before, p)));
-			Assert.Equal(new[] { "20", "20", "4", "5회" }, paths.Select(p => GameRun.Label(after, p)));
+			Assert.Equal(new[] { "20", "20", "4", "4회" }, paths.Select(p => GameRun.Label(before, p)));
+			Assert.Equal(new[] { "20", "20", "4", "4회" }, paths.Select(p => GameRun.Label(after, p)));
 			Assert.Equal("Lv.2", GameRun.Label(after, "GameSceneScript/HandUpgradeLv"));
 			Assert.Contains("sprite GameSceneScript/HandImage = tool_2001", after);
-			// The items kept: a desk and two stones.
+			// The items kept: a chair, a stone and a feather.
 			foreach (string screen in new[] { GameRun.Screen(run, 1), GameRun.Screen(next, 1) })
 			{
-				Assert.Equal("1/1", GameRun.Label(screen, "CollectionSc/CollectionGrid/1/Item_2/Count"));
-				Assert.Equal("2/1", GameRun.Label(screen, "CollectionSc/CollectionGrid/2/Item_1/Count"));
+				Assert.Equal("1/1", GameRun.Label(screen, "CollectionSc/CollectionGrid/1/Item_1/Count"));
+				Assert.Equal("1/1", GameRun.Label(screen, "CollectionSc/CollectionGrid/2/Item_1/Count"));
+				Assert.Equal("1/1", GameRun.Label(screen, "CollectionSc/CollectionGrid/2/Item_2/Count"));
 			}
 			Assert.DoesNotContain("exception:", run + next);
 		}
