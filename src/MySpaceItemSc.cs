@@ -151,6 +151,8 @@ public class MySpaceItemSc : MonoBehaviour
         }
         else
         {
+            if (ID[0] != "0")
+                UserData.AddItem(int.Parse(ID[0]));
             ID[0] = ItemID;
         }
         
@@ -227,7 +229,7 @@ public class MySpaceItemSc : MonoBehaviour
 
         if (selectItem != null)
         {
-            if (spaceListSelectItem == null)
+            if (spaceListSelectItem == null && GetListID() == "0")
             {
                 string strItemCheck = selectItem.name;
 

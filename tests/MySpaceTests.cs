@@ -128,14 +128,15 @@ public class MySpaceTests
 	[Fact]
 	public void ABuiltHomeIsFurnishedItemsMovedLiftedAndSoldAndTheOtherHomeIsNextDoor()
 	{
-		using (GameRun game = Player(400, "10011=2,10012=1,10013=1", 1000))
+		using (GameRun game = Player(400, "10011=3,10012=1,10013=1,10022=1", 1000))
 		{
 			Home(game, 2, 1, 5600);
 			string list = "tap " + M + "ItemScrollGrid/", room = "tap " + M + "HomeGrid/HomePrefab(Clone)";
 			string run = game.Start(Notice, Open, "wait 2", "tap " + M + "TouchBtn", "tap " + M + "BuildBtn", "tap " + Commit + "OkBtn",
 				"wait 3", "tap " + M + "LeftArrow", room, "tap " + M + "TrashBoxBtn",
-				list + "10011", BgSlot + "0", Slot + "0", Slot + "0", Slot + "3", list + "10011", Slot + "0", Slot + "0", "tap " + M + "LiftBtn",
-				list + "10012", BgSlot + "0", "screen",
+				list + "10011", BgSlot + "0", Slot + "0", Slot + "0", Slot + "3", list + "10011", Slot + "3",
+				list + "10011", Slot + "0", Slot + "0", "tap " + M + "LiftBtn", list + "10011", Slot + "3",
+				list + "10012", BgSlot + "0", "screen", list + "10022", BgSlot + "0",
 				list + "10011", Slot + "0", Slot + "0", "tap " + M + "TrashBoxBtn", "screen", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn",
 				list + "10013", "tap " + M + "TrashBoxBtn", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn", "screen",
 				"tap " + M + "BackHomeBtn", "tap " + M + "RightArrow", "wait 1", "screen", "quit");
@@ -145,6 +146,7 @@ public class MySpaceTests
 			// A chair picked from the list doesn't go into a wallpaper slot.
 			Assert.Contains("tap: " + M + "SpaceBgGrid/SpaceBgPrefab(Clone)#0 has its collider disabled", run);
 			Assert.DoesNotContain("HomeShadow = home_01", placed);
+			// Mend: an item put on a slot already holding two was taken and lost.
 			Assert.Equal("1", GameRun.Label(placed, M + "ItemScrollGrid/10011/Count"));
 			Assert.Null(GameRun.Label(placed, M + "ItemScrollGrid/10012/Count"));
 			Assert.Equal("item_10011", Sprite(placed, M + "SpaceGrid/SpacePrefab(Clone)/Image[0]"));
@@ -155,8 +157,10 @@ public class MySpaceTests
 			Assert.Null(GameRun.Label(sold, M + "ItemScrollGrid/10011/Count"));
 			Assert.Null(GameRun.Label(sold, M + "ItemScrollGrid/10013/Count"));
 			Assert.Equal("item_10051", Sprite(GameRun.Screen(run, 3), M + "BuildSlot[0]/Image"));
-			Assert.Equal("0;0;0;10011;0;0 10012;0", Saved<List<UserData.SaveMySpaceData>>(game, "UserMySpace",
+			Assert.Equal("0;0;0;10011,10011;0;0 10022;0", Saved<List<UserData.SaveMySpaceData>>(game, "UserMySpace",
 				l => string.Join(";", l[0].EquipSlotItemID) + " " + string.Join(";", l[0].EquipSlotBgItemID)));
+			// Mend: a wallpaper put over another lost the old one; it goes back to the items.
+			Assert.Equal("1", Saved<List<UserData.SaveItemData>>(game, "ItemData", l => l.First(i => i.ID == 10012).Count.ToString()));
 			// Placing from the list counts for the daily 110005 (아이템 놓기).
 			Assert.Equal("True", Saved<List<MissionData>>(game, "Mission", m => m[0].OneDayMission[5].Indemnify[0].Clear.ToString()));
 			Assert.DoesNotContain("exception:", run);
