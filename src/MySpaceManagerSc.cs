@@ -1507,7 +1507,7 @@ public class MySpaceManagerSc : MonoBehaviour
             BtnMove = true;
 
             MyDataIndex--;
-            if (MyDataIndex <= 0)
+            if (MyDataIndex < 0)
             {
                 MyDataIndex = 0;
             }
@@ -1533,7 +1533,7 @@ public class MySpaceManagerSc : MonoBehaviour
             BtnMove = true;
 
             MyDataIndex++;
-            if (MyDataIndex >= UserData.MySpaceList.Count - 1)
+            if (MyDataIndex > UserData.MySpaceList.Count - 1)
             {
                 MyDataIndex = UserData.MySpaceList.Count - 1;
             }

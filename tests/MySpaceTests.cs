@@ -176,7 +176,7 @@ public class MySpaceTests
 			game.EditSave<Hashtable>("UsingKitData", h => { h["KitID"] = 2005; h["UseCount"] = 2; });
 			game.EditSave<List<UserData.SaveEtcItem>>("EtcItem", l => l.Add(new UserData.SaveEtcItem { ID = 130001, Count = 1 }));
 			string run = game.Start(Notice, Open, "wait 2", "tap " + M + "TouchBtn", "screen", "tap " + M + "AutoTool",
-				"tap " + M + "TouchBtn", "screen", "quit");
+				"tap " + M + "TouchBtn", "screen", "tap " + M + "AutoTouch", "wait 0.5", "tap " + M + "RightArrow", "wait 3", "quit");
 			string once = GameRun.Screen(run, 0), twice = GameRun.Screen(run, 1);
 			int paid = 20000 - int.Parse(GameRun.Label(once, "SideBarSc/CoinCount").Replace(",", ""));
 			Assert.Contains(paid, new[] { 405, 810 });
@@ -187,6 +187,8 @@ public class MySpaceTests
 			Assert.Equal("100회", GameRun.Label(twice, M + "2005/HandLabel"));
 			Assert.Equal("0개", GameRun.Label(twice, M + "AutoTool/Count/Label"));
 			Assert.Equal("tool_2005", Sprite(twice, M + "ToolItemImage"));
+			// Mend: paging to the last home left auto-tap running, and it spent coins building that home.
+			Assert.Equal("0", Saved<List<UserData.SaveMySpaceData>>(game, "UserMySpace", l => l[1].BuildAccrueSum.ToString()));
 			Assert.DoesNotContain("exception:", run);
 		}
 	}
