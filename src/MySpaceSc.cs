@@ -220,7 +220,7 @@ public class MySpaceSc : MonoBehaviour
 				}
 				else
 				{
-					if (hit.collider.tag == "Lane" && hit.collider.gameObject.GetComponent<MySpaceTileSc>().isEmpty == true)
+					if (hit.collider.tag == "Lane" && hit.collider.gameObject.GetComponent<MySpaceTileSc>() != null && hit.collider.gameObject.GetComponent<MySpaceTileSc>().isEmpty == true)
 					{
 						SelectFrameItem = hit.collider.gameObject;
 						SelectFrameItem.GetComponent<MySpaceTileSc>().MyItemObj.transform.FindChild("Select").GetComponent<UISprite>().enabled = true;
