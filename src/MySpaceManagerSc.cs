@@ -144,6 +144,7 @@ public class MySpaceManagerSc : MonoBehaviour
         BuildProgressChar.GetComponent<MySpaceChar>().AniState = MySpaceChar.ANISTATE.NONE;
 
         //Init
+        TouchTime = 0;
         Init();
         MoveUpWindow();
         CreateItem();
