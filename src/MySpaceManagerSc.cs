@@ -1408,6 +1408,9 @@ public class MySpaceManagerSc : MonoBehaviour
                 if (iData.Type == 1)
                 {
                     SetSpaceListLine(true);
+
+                    SetSpaceListCollider(true);
+                    SetSpaceBgListCollider(false);
                 }
                 else if (iData.Type == 2)
                 {

@@ -136,14 +136,14 @@ public class MySpaceTests
 				"wait 3", "tap " + M + "LeftArrow", room, "tap " + M + "TrashBoxBtn",
 				list + "10011", BgSlot + "0", Slot + "0", Slot + "0", Slot + "3", list + "10011", Slot + "3",
 				list + "10011", Slot + "0", Slot + "0", "tap " + M + "LiftBtn", list + "10011", Slot + "3",
-				list + "10012", BgSlot + "0", "screen", list + "10022", BgSlot + "0",
+				list + "10012", BgSlot + "0", "screen", list + "10022", list + "10011", BgSlot + "0", list + "10022", BgSlot + "0",
 				list + "10011", Slot + "0", Slot + "0", "tap " + M + "TrashBoxBtn", "screen", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn",
 				list + "10013", "tap " + M + "TrashBoxBtn", "tap PopupControl/POPUP_ROUTE/ItemDestroyPopup/OKBtn", "screen",
 				"tap " + M + "BackHomeBtn", "tap " + M + "RightArrow", "wait 1", "screen", "quit");
 			string placed = GameRun.Screen(run, 0), selling = GameRun.Screen(run, 1), sold = GameRun.Screen(run, 2);
 			Assert.Contains("tap: " + M + "LeftArrow is inactive", run);
 			Assert.Contains("tap: " + M + "TrashBoxBtn has its collider disabled", run);
-			// A chair picked from the list doesn't go into a wallpaper slot.
+			// A chair picked from the list doesn't go into a wallpaper slot (mend: picked right after a wallpaper, it did).
 			Assert.Contains("tap: " + M + "SpaceBgGrid/SpaceBgPrefab(Clone)#0 has its collider disabled", run);
 			Assert.DoesNotContain("HomeShadow = home_01", placed);
 			// Mend: an item put on a slot already holding two was taken and lost.
