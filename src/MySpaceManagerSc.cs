@@ -144,6 +144,7 @@ public class MySpaceManagerSc : MonoBehaviour
         BuildProgressChar.GetComponent<MySpaceChar>().AniState = MySpaceChar.ANISTATE.NONE;
 
         //Init
+        TouchTime = 0;
         Init();
         MoveUpWindow();
         CreateItem();
@@ -1407,6 +1408,9 @@ public class MySpaceManagerSc : MonoBehaviour
                 if (iData.Type == 1)
                 {
                     SetSpaceListLine(true);
+
+                    SetSpaceListCollider(true);
+                    SetSpaceBgListCollider(false);
                 }
                 else if (iData.Type == 2)
                 {
@@ -1507,7 +1511,7 @@ public class MySpaceManagerSc : MonoBehaviour
             BtnMove = true;
 
             MyDataIndex--;
-            if (MyDataIndex <= 0)
+            if (MyDataIndex < 0)
             {
                 MyDataIndex = 0;
             }
@@ -1533,7 +1537,7 @@ public class MySpaceManagerSc : MonoBehaviour
             BtnMove = true;
 
             MyDataIndex++;
-            if (MyDataIndex >= UserData.MySpaceList.Count - 1)
+            if (MyDataIndex > UserData.MySpaceList.Count - 1)
             {
                 MyDataIndex = UserData.MySpaceList.Count - 1;
             }
