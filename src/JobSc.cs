@@ -46,7 +46,8 @@ public class JobSc : MonoBehaviour {
 	}
 	
 	void OnDisable(){
-		StopCoroutine( "CharAniPlay" );
+		StopAllCoroutines();
+		SignAniState = false;
 	}
 	
 	#endregion

@@ -88,8 +88,9 @@ public class ScreenTests
 		using (GameRun game = Player())
 		{
 			game.Money(1600, 30);
-			string run = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2",
-				"tap JobSc/Job[0]/Info/1", Ok, "wait 5", "tap JobSc/Job[2]/Info/3", Ok, "wait 5",
+			// The screen is closed and opened again while the first hire's sign still turns.
+			string run = game.Start(Notice, "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[0]/Info/1", Ok,
+				"tap SideBarSc/BackBtn", "wait 2", "tap SideBarSc/JobBtn", "wait 2", "tap JobSc/Job[2]/Info/3", Ok, "wait 5",
 				"tap JobSc/Job[0]/Info/1", "tap JobSc/Job[0]/1", Ok, "tap JobSc/Job[1]/Info/2", Ok, "screen", "quit");
 			string screen = GameRun.Screen(run, 0);
 			Assert.Contains("popup: ExceptionPopup", screen);

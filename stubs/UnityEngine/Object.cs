@@ -70,6 +70,7 @@ namespace UnityEngine
 			return Player.StartCoroutine(this, (IEnumerator)Player.Method(GetType(), methodName, 0).Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { Player.StopCoroutines(this, methodName); }
+		public void StopAllCoroutines() { Player.StopCoroutines(this, null); }
 		public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time); }
 	}
 
