@@ -1926,7 +1926,7 @@ public class GameSceneScript : MonoBehaviour
         while (FeverTime <= time)
         {
             // 피버 진행중에 쏟아지는 (★) 셋팅
-            if ((int)FeverTime % 1 == 0)
+            if (FeverTime % 1 < 0.05f)
             {
                 StarIndex = UnityEngine.Random.Range(0, StarList.Count);
                 yPos = UnityEngine.Random.Range(-400, 900);
