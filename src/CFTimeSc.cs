@@ -27,10 +27,10 @@ public class CFTimeSc : MonoBehaviour
             isResultCount = true;
     }
 
-    // list 0 (TimeType.GetBuff): BuffTimeList, 1 (TimeType.GetResult): ResultTimeList; the slot is used for 7200 s.
-    public void StartCoolTime(System.IConvertible list, int index)
+    // TimeType.GetBuff: BuffTimeList, TimeType.GetResult: ResultTimeList; the slot is used for 7200 s.
+    public void StartCoolTime(TimeType list, int index)
     {
-        StartCoroutine(CoolTime(list.ToInt32(null), index));
+        StartCoroutine(CoolTime(list, index));
     }
 
     void Update()
@@ -50,7 +50,7 @@ public class CFTimeSc : MonoBehaviour
         return isCount ? cool + Time.deltaTime : cool;
     }
 
-    IEnumerator CoolTime(int list, int index)
+    IEnumerator CoolTime(TimeType list, int index)
     {
         while (Slot(list, index).ClickCool < 7200f)
         {
@@ -60,8 +60,8 @@ public class CFTimeSc : MonoBehaviour
         Slot(list, index).ClickCool = 0;
     }
 
-    UserData.SaveTime Slot(int list, int index)
+    UserData.SaveTime Slot(TimeType list, int index)
     {
-        return list == 0 ? UserData.BuffTimeList[index] : UserData.ResultTimeList[index];
+        return list == TimeType.GetBuff ? UserData.BuffTimeList[index] : UserData.ResultTimeList[index];
     }
 }

@@ -322,7 +322,7 @@ public class DataManager : MonoBehaviour {
                     else
                     {
                         UserData.BuffTimeList[i].ClickCool += initCoolDate;
-                        CFTimeSc.Instance.StartCoolTime(0, i);
+                        CFTimeSc.Instance.StartCoolTime(TimeType.GetBuff, i);
                     }
                 }
             }
@@ -341,7 +341,7 @@ public class DataManager : MonoBehaviour {
                     else
                     {
                         UserData.ResultTimeList[i].ClickCool += initCoolDate;
-                        CFTimeSc.Instance.StartCoolTime(1, i);
+                        CFTimeSc.Instance.StartCoolTime(TimeType.GetResult, i);
                     }
                 }
             }

@@ -228,7 +228,7 @@ public class GetItemPopup : MonoBehaviour {
 		// cooldown for GameManager.SaveRIndex.
 		Temp.ClickTime = System.DateTime.Now;
 		CFTimeSc.Instance.StartTime(false);
-		CFTimeSc.Instance.StartCoolTime(1,GameManager.SaveRIndex);
+		CFTimeSc.Instance.StartCoolTime(TimeType.GetResult,GameManager.SaveRIndex);
 
         if (GameManager.PopupState == State.Base_GetItem)
         {

@@ -51,7 +51,7 @@ public class UIManager : MonoBehaviour
         {
             GameSceneScript.Instance.TimeEffect();
             CFTimeSc.Instance.StartTime(true);
-            CFTimeSc.Instance.StartCoolTime(0, GameManager.SaveBIndex);
+            CFTimeSc.Instance.StartCoolTime(TimeType.GetBuff, GameManager.SaveBIndex);
         }
         else
         {
