@@ -548,15 +548,15 @@ public class GameSceneScript : MonoBehaviour
             BoxImage.atlas = BoxAtlas_9;
         #endregion
 
-        int MaxCount = DataReader.Instance.GetBoxData(ID).TouchCount;
-        int ReCount = MaxCount - UserData.Box.TouchCount;
+        int fullCount = DataReader.Instance.GetBoxData(ID).TouchCount;
+        int usedCount = fullCount - UserData.Box.TouchCount;
 
-        int Offset = MaxCount / 3;
+        int Offset = fullCount / 3;
 
-        if (ReCount < Offset)
+        if (usedCount < Offset)
             BoxImage.spriteName = DataReader.Instance.GetBoxData(ID).Image;
         else
-            BoxImage.spriteName = DataReader.Instance.GetBoxData(ID).Image + ((ReCount / Offset) + 1).ToString();
+            BoxImage.spriteName = DataReader.Instance.GetBoxData(ID).Image + ((usedCount / Offset) + 1).ToString();
     }
     #endregion
 
@@ -873,7 +873,7 @@ public class GameSceneScript : MonoBehaviour
     {
         string strDamage = Damage.ToString();
 
-        int Count = strDamage.Length;
+        int digitCount = strDamage.Length;
 
         GameObject obj = null;
 
@@ -900,17 +900,17 @@ public class GameSceneScript : MonoBehaviour
             DamageFontList[FontIndex].transform.GetChild(i).gameObject.SetActive(true);
         }
 
-        for (int i = Count; i < 5; i++)
+        for (int i = digitCount; i < 5; i++)
         {
             DamageFontList[FontIndex].transform.GetChild(i).gameObject.SetActive(false);
         }
 
         #region 데미지 주변에서 하는 연산
-        int num = 0;
-        int num1 = 0;
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
+        int ones = 0;
+        int tens = 0;
+        int hundreds = 0;
+        int thousands = 0;
+        int tenThousands = 0;
         #endregion
 
         string FontType = string.Empty;
@@ -952,7 +952,7 @@ public class GameSceneScript : MonoBehaviour
         }
         #endregion
 
-        switch (Count)
+        switch (digitCount)
         {
             case 1:
                 #region 1자리
@@ -961,50 +961,50 @@ public class GameSceneScript : MonoBehaviour
                 break;
             case 2:
                 #region 2자리
-                num1 = (Damage / 10);
-                num = Damage - (num1 * 10);
+                tens = (Damage / 10);
+                ones = Damage - (tens * 10);
 
-                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + num1.ToString();
-                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + num.ToString();
+                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + tens.ToString();
+                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + ones.ToString();
                 #endregion
                 break;
             case 3:
                 #region 3자리
-                num2 = (Damage / 100);
-                num1 = ((Damage - (num2 * 100)) / 10);
-                num = Damage - (num2 * 100) - (num1 * 10);
+                hundreds = (Damage / 100);
+                tens = ((Damage - (hundreds * 100)) / 10);
+                ones = Damage - (hundreds * 100) - (tens * 10);
 
-                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + num2.ToString();
-                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + num1.ToString();
-                DamageFontList[FontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = FontType + string.Empty + num.ToString();
+                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + hundreds.ToString();
+                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + tens.ToString();
+                DamageFontList[FontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = FontType + string.Empty + ones.ToString();
                 #endregion
                 break;
             case 4:
                 #region 4자리
-                num3 = (Damage / 1000);
-                num2 = ((Damage - (num3 * 1000)) / 100);
-                num1 = ((Damage - (num3 * 1000) - (num2 * 100)) / 10);
-                num = Damage - (num3 * 1000) - (num2 * 100) - (num1 * 10);
+                thousands = (Damage / 1000);
+                hundreds = ((Damage - (thousands * 1000)) / 100);
+                tens = ((Damage - (thousands * 1000) - (hundreds * 100)) / 10);
+                ones = Damage - (thousands * 1000) - (hundreds * 100) - (tens * 10);
 
-                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + num3.ToString();
-                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + num2.ToString();
-                DamageFontList[FontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = FontType + string.Empty + num1.ToString();
-                DamageFontList[FontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = FontType + string.Empty + num.ToString();
+                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + thousands.ToString();
+                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + hundreds.ToString();
+                DamageFontList[FontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = FontType + string.Empty + tens.ToString();
+                DamageFontList[FontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = FontType + string.Empty + ones.ToString();
                 #endregion
                 break;
             case 5:
                 #region 5자리
-                num4 = (Damage / 10000);
-                num3 = ((Damage % 10000) / 1000);
-                num2 = ((Damage % 10000 % 1000) / 100);
-                num1 = ((Damage % 10000 % 1000 % 100) / 10);
-                num = Damage % 10000 % 1000 % 100 % 10;
+                tenThousands = (Damage / 10000);
+                thousands = ((Damage % 10000) / 1000);
+                hundreds = ((Damage % 10000 % 1000) / 100);
+                tens = ((Damage % 10000 % 1000 % 100) / 10);
+                ones = Damage % 10000 % 1000 % 100 % 10;
 
-                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + num4.ToString();
-                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + num3.ToString();
-                DamageFontList[FontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = FontType + string.Empty + num2.ToString();
-                DamageFontList[FontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = FontType + string.Empty + num1.ToString();
-                DamageFontList[FontIndex].transform.GetChild(4).GetComponent<UISprite>().spriteName = FontType + string.Empty + num.ToString();
+                DamageFontList[FontIndex].transform.GetChild(0).GetComponent<UISprite>().spriteName = FontType + string.Empty + tenThousands.ToString();
+                DamageFontList[FontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = FontType + string.Empty + thousands.ToString();
+                DamageFontList[FontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = FontType + string.Empty + hundreds.ToString();
+                DamageFontList[FontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = FontType + string.Empty + tens.ToString();
+                DamageFontList[FontIndex].transform.GetChild(4).GetComponent<UISprite>().spriteName = FontType + string.Empty + ones.ToString();
                 #endregion
                 break;
         }
@@ -1060,9 +1060,9 @@ public class GameSceneScript : MonoBehaviour
 
     public int CriticalCheck(int Damage)
     {
-        int Count = UnityEngine.Random.Range(1, 101);
+        int roll = UnityEngine.Random.Range(1, 101);
 
-        if (Count <= KitCritical)
+        if (roll <= KitCritical)
         {
             isCri = true;
 
@@ -1080,9 +1080,9 @@ public class GameSceneScript : MonoBehaviour
     #region 크리티컬 체크 : 피버 타임
     int FeverCriticalCheck(int Damage)
     {
-        float Count = UnityEngine.Random.Range(0f, 101f);
+        float roll = UnityEngine.Random.Range(0f, 101f);
 
-        if (Count <= StatInfo_Value(2))
+        if (roll <= StatInfo_Value(2))
         {
             isCri = true;
 
@@ -1402,11 +1402,11 @@ public class GameSceneScript : MonoBehaviour
     #region 피버 게이지에 대한 정보 셋팅 로직
     public void FeverGageBar()
     {
-        float f = (float)(Fever_Count * (GameManager.FeverPerValue()));
+        float f = Fever_Count * GameManager.FeverPerValue();
 
         if (f < 1)
         {
-            FeverBar.fillAmount = (float)(Fever_Count * (GameManager.FeverPerValue()));
+            FeverBar.fillAmount = Fever_Count * GameManager.FeverPerValue();
         }
         else
         {
@@ -1446,9 +1446,7 @@ public class GameSceneScript : MonoBehaviour
         #endregion
 
         #region 확률적으로 꽝이 나오면 꽝인 상자로 보상 지급하는 로직
-        bool Fail = FailFunction();
-
-        if (Fail)
+        if (FailFunction())
         {
             RewardID = 10093; // 꽝인 보상
 
@@ -1628,8 +1626,7 @@ public class GameSceneScript : MonoBehaviour
         // 상자 데이터 정보 셋팅
         BoxData data = DataReader.Instance.GetBoxData(ID);
 
-        List<int> Grade = new List<int>();     // 등급에 대한 정보 리스트
-        int num = 0;
+        List<int> gradeItems = new List<int>();     // 등급에 대한 정보 리스트
 
         // 상자 데이터를 통해 보상에 대한 ID 정보 셋팅
         int val = UnityEngine.Random.Range(0, 101);
@@ -1649,7 +1646,7 @@ public class GameSceneScript : MonoBehaviour
         PerList.Add(data.Item_Grade_4);
         PerList.Add(data.Item_Grade_5);
 
-        int randindex = 0;
+        int grade = 0;
 
         #region 등급에 대한 확률 연산
         for (int i = 0; i < GradeList.Count; i++)
@@ -1658,7 +1655,7 @@ public class GameSceneScript : MonoBehaviour
             {
                 if (val <= PerList[i])
                 {
-                    randindex = GradeList[i];
+                    grade = GradeList[i];
                     break;
                 }
 
@@ -1670,22 +1667,21 @@ public class GameSceneScript : MonoBehaviour
         #region 보상 아이템 확률 연산
         for (int i = 0; i < DataReader.Instance.ItemDataList.Count; i++)
         {
-            if (DataReader.Instance.ItemDataList[i].Grade == randindex)
+            if (DataReader.Instance.ItemDataList[i].Grade == grade)
             {
-                Grade.Add(DataReader.Instance.ItemDataList[i].ID);
+                gradeItems.Add(DataReader.Instance.ItemDataList[i].ID);
             }
         }
 
-        if (Grade.Count == 0)
+        if (gradeItems.Count == 0)
         {
-            return num = 10093;
+            return 10093;
         }
 
-        val = UnityEngine.Random.Range(0, Grade.Count);
-        num = Grade[val];
+        val = UnityEngine.Random.Range(0, gradeItems.Count);
         #endregion
 
-        return num;
+        return gradeItems[val];
     }
 
     public void ReSet()
@@ -1810,16 +1806,16 @@ public class GameSceneScript : MonoBehaviour
     IEnumerator AutoBarUI()
     {
         // 전체 시간
-        float NowTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f;
-        float dTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f;
+        float totalTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f;
+        float leftTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f;
 
 
         while (true)
         {
             if (!isStop)
             {
-                dTime -= Time.deltaTime;
-                float percent = dTime / NowTime;
+                leftTime -= Time.deltaTime;
+                float percent = leftTime / totalTime;
 
                 if (percent <= 0.6f)
                 {
@@ -2068,18 +2064,18 @@ public class GameSceneScript : MonoBehaviour
     {
         NextBackListOption = !NextBackListOption;
 
-        GameObject List = obj.transform.FindChild("BGList").gameObject;
+        GameObject BGList = obj.transform.FindChild("BGList").gameObject;
         GameObject Arrow = obj.transform.FindChild("Arrow").gameObject;
 
         if (NextBackListOption)
         {
-            List.GetComponent<TweenScale>().Play(true);
+            BGList.GetComponent<TweenScale>().Play(true);
 
             Arrow.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
         }
         else
         {
-            List.GetComponent<TweenScale>().Play(false);
+            BGList.GetComponent<TweenScale>().Play(false);
 
             Arrow.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
         }
@@ -2283,7 +2279,7 @@ public class GameSceneScript : MonoBehaviour
         {
             CollectionData temp = DataReader.Instance.CollectionDataList[i];
 
-            List<bool> isChanls = new List<bool>();
+            List<bool> isOwned = new List<bool>();
 
             int val = 0;
             int max = 0;
@@ -2293,11 +2289,11 @@ public class GameSceneScript : MonoBehaviour
             {
                 if (temp.Item_1_Count > UserData.ItemDic[temp.Item_1].Count)
                 {
-                    isChanls.Add(false);
+                    isOwned.Add(false);
                 }
                 else
                 {
-                    isChanls.Add(true);
+                    isOwned.Add(true);
                 }
 
                 max += 1;
@@ -2307,11 +2303,11 @@ public class GameSceneScript : MonoBehaviour
             {
                 if (temp.Item_2_Count > UserData.ItemDic[temp.Item_2].Count)
                 {
-                    isChanls.Add(false);
+                    isOwned.Add(false);
                 }
                 else
                 {
-                    isChanls.Add(true);
+                    isOwned.Add(true);
                 }
 
                 max += 1;
@@ -2321,11 +2317,11 @@ public class GameSceneScript : MonoBehaviour
             {
                 if (temp.Item_3_Count > UserData.ItemDic[temp.Item_3].Count)
                 {
-                    isChanls.Add(false);
+                    isOwned.Add(false);
                 }
                 else
                 {
-                    isChanls.Add(true);
+                    isOwned.Add(true);
                 }
 
                 max += 1;
@@ -2335,11 +2331,11 @@ public class GameSceneScript : MonoBehaviour
             {
                 if (temp.Item_4_Count > UserData.ItemDic[temp.Item_4].Count)
                 {
-                    isChanls.Add(false);
+                    isOwned.Add(false);
                 }
                 else
                 {
-                    isChanls.Add(true);
+                    isOwned.Add(true);
                 }
 
                 max += 1;
@@ -2349,19 +2345,19 @@ public class GameSceneScript : MonoBehaviour
             {
                 if (temp.Item_5_Count > UserData.ItemDic[temp.Item_5].Count)
                 {
-                    isChanls.Add(false);
+                    isOwned.Add(false);
                 }
                 else
                 {
-                    isChanls.Add(true);
+                    isOwned.Add(true);
                 }
 
                 max += 1;
             }
 
-            for (int j = 0; j < isChanls.Count; j++)
+            for (int j = 0; j < isOwned.Count; j++)
             {
-                if (isChanls[j])
+                if (isOwned[j])
                 {
                     val += 1;
                 }
