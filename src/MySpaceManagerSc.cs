@@ -328,7 +328,7 @@ public class MySpaceManagerSc : MonoBehaviour
         if (itemcount <= 0)
         {
             GameObject obj = NGUITools.AddChild(ItemScrollGrid.gameObject, ItemPrefab);
-            obj.name = ItemID.ToString();
+            obj.name = ItemID;
             obj.GetComponent<MySpaceItemPrefabSc>().SetItem(int.Parse(ItemID));
             obj.GetComponent<UIDragScrollView>().scrollView = ItemScrollGrid.parent.GetComponent<UIScrollView>();
 
@@ -536,16 +536,16 @@ public class MySpaceManagerSc : MonoBehaviour
     public void SetHomeLockShaodw(UserData.SaveMySpaceData msData, int index)
     {
         UISprite Img = HomeList[index].transform.FindChild("HomeImage/HomeShadow").GetComponent<UISprite>();
-        float F = 1;
+        float fill = 1;
 
         if (msData.BuildPhase - 1 >= 0)
         {
-            F = 1 - (HomeLineList[index].transform.FindChild("Line0" + (msData.BuildPhase - 1)).localPosition.y / Img.height);
+            fill = 1 - (HomeLineList[index].transform.FindChild("Line0" + (msData.BuildPhase - 1)).localPosition.y / Img.height);
 
-            if (msData.BuildPhase == msData.data.Count) F = 0;
+            if (msData.BuildPhase == msData.data.Count) fill = 0;
         }
 
-        Img.fillAmount = F;
+        Img.fillAmount = fill;
     }
 
     public void SetOpenBtn(int ID)
@@ -1032,22 +1032,22 @@ public class MySpaceManagerSc : MonoBehaviour
             AutoTool.transform.FindChild("Use").gameObject.SetActive(true);
         }
 
-        MySpaceChar cs = BuildProgressChar.GetComponent<MySpaceChar>();
+        MySpaceChar progressChar = BuildProgressChar.GetComponent<MySpaceChar>();
 
-        if (cs.AniState != MySpaceChar.ANISTATE.PLAY)
+        if (progressChar.AniState != MySpaceChar.ANISTATE.PLAY)
         {
             if (state)
             {
-                cs.AniState = MySpaceChar.ANISTATE.PLAY;
+                progressChar.AniState = MySpaceChar.ANISTATE.PLAY;
             }
 
-            StartCoroutine(cs.AniPlay());
+            StartCoroutine(progressChar.AniPlay());
         }
         else
         {
             if (!state)
             {
-                cs.AniState = MySpaceChar.ANISTATE.END;
+                progressChar.AniState = MySpaceChar.ANISTATE.END;
             }
         }
 
@@ -1167,17 +1167,17 @@ public class MySpaceManagerSc : MonoBehaviour
 
     private IEnumerator AutoBarUI()
     {
-        float NowTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f; // 갱신시간
-        float dTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f;   // 현재시간
+        float totalTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f; // 갱신시간
+        float leftTime = DataManager.AutoInfo(1, UserData.AutoLevel) * 2.6f;   // 현재시간
 
         while (true)
         {
             if (!isStop)
             {
-                dTime -= Time.deltaTime;
-                float t = dTime / NowTime;
-                if (t <= 0.6f) break;
-                AutoTouch.transform.FindChild("bar").GetComponent<UISprite>().fillAmount = t;
+                leftTime -= Time.deltaTime;
+                float percent = leftTime / totalTime;
+                if (percent <= 0.6f) break;
+                AutoTouch.transform.FindChild("bar").GetComponent<UISprite>().fillAmount = percent;
             }
 
             if (TouchTime >= DataManager.AutoInfo(1, UserData.AutoLevel)) break;
@@ -1206,25 +1206,25 @@ public class MySpaceManagerSc : MonoBehaviour
 
             if (sMydata.BuildAccrueSum < sMydata.data[sMydata.BuildPhase].BuildPrice)
             {
-                int a = GameSceneScript.Instance.CriticalCheck(Damage);
+                int result = GameSceneScript.Instance.CriticalCheck(Damage);
 
-                if (sMydata.BuildAccrueSum + a < sMydata.data[sMydata.BuildPhase].BuildPrice)
+                if (sMydata.BuildAccrueSum + result < sMydata.data[sMydata.BuildPhase].BuildPrice)
                 {
-                    if (UserData.Coin - a >= 0)
-                        sMydata.BuildAccrueSum += a;
+                    if (UserData.Coin - result >= 0)
+                        sMydata.BuildAccrueSum += result;
                 }
                 else
                 {
-                    a = sMydata.data[sMydata.BuildPhase].BuildPrice - sMydata.BuildAccrueSum;
+                    result = sMydata.data[sMydata.BuildPhase].BuildPrice - sMydata.BuildAccrueSum;
                     //소지금 체크
-                    if (UserData.Coin - a >= 0)
-                        sMydata.BuildAccrueSum += a;
+                    if (UserData.Coin - result >= 0)
+                        sMydata.BuildAccrueSum += result;
                 }
 
                 //소지금 체크
-                if (UserData.Coin - a >= 0)
+                if (UserData.Coin - result >= 0)
                 {
-                    UserData.Coin -= a;
+                    UserData.Coin -= result;
                     GameSceneScript.Instance.EquipCoin();
 
                     SetBuildProgress();
@@ -1253,7 +1253,7 @@ public class MySpaceManagerSc : MonoBehaviour
                         }
                     }
 
-                    CreateEffect(a);
+                    CreateEffect(result);
                     Completion();
                 }
             }
@@ -1611,9 +1611,7 @@ public class MySpaceManagerSc : MonoBehaviour
     {
         GameSceneScript.Instance.EquipBtnClick(GameSceneScript.Instance.EquipBtn);
 
-        string T = obj.transform.FindChild("EquipLabel").GetComponent<UILabel>().text;
-
-        if (T == "장착해제")
+        if (obj.transform.FindChild("EquipLabel").GetComponent<UILabel>().text == "장착해제")
         {
             obj.transform.FindChild("EquipLabel").GetComponent<UILabel>().text = "장착하기";
             DefaultHand();
@@ -1627,15 +1625,15 @@ public class MySpaceManagerSc : MonoBehaviour
 
     private void CreateEffect(int Damage)
     {
-        string C = Damage + "";
-        int L = C.Length;
+        string strDamage = Damage + "";
+        int digitCount = strDamage.Length;
         GameObject CoinFontObj = null;
         if (CoinFontList.Count < 10)
         {
             CoinFontObj = NGUITools.AddChild(CoinFontPos, CoinFontPrefab);
             float H = HomeList[MyDataIndex].transform.FindChild("HomeImage").GetComponent<UISprite>().height;
-            CoinFontObj.GetComponent<TweenPosition>().from = new Vector3(-(C.Length * 30), H / 2, 0);
-            CoinFontObj.GetComponent<TweenPosition>().to = new Vector3(-(C.Length * 30), H / 2 + 150, 0);
+            CoinFontObj.GetComponent<TweenPosition>().from = new Vector3(-(strDamage.Length * 30), H / 2, 0);
+            CoinFontObj.GetComponent<TweenPosition>().to = new Vector3(-(strDamage.Length * 30), H / 2 + 150, 0);
 
             CoinFontList.Add(CoinFontObj);
         }
@@ -1645,8 +1643,8 @@ public class MySpaceManagerSc : MonoBehaviour
             {
                 CoinFontList[CoinFontIndex].SetActive(true);
                 float H = HomeList[MyDataIndex].transform.FindChild("HomeImage").GetComponent<UISprite>().height;
-                CoinFontList[CoinFontIndex].GetComponent<TweenPosition>().from = new Vector3(-(C.Length * 30), H / 2, 0);
-                CoinFontList[CoinFontIndex].GetComponent<TweenPosition>().to = new Vector3(-(C.Length * 30), H / 2 + 150, 0);
+                CoinFontList[CoinFontIndex].GetComponent<TweenPosition>().from = new Vector3(-(strDamage.Length * 30), H / 2, 0);
+                CoinFontList[CoinFontIndex].GetComponent<TweenPosition>().to = new Vector3(-(strDamage.Length * 30), H / 2 + 150, 0);
                 CoinFontList[CoinFontIndex].GetComponent<TweenPosition>().ResetToBeginning();
                 CoinFontList[CoinFontIndex].GetComponent<TweenPosition>().Play(true);
                 CoinFontList[CoinFontIndex].GetComponent<TweenAlpha>().ResetToBeginning();
@@ -1657,56 +1655,56 @@ public class MySpaceManagerSc : MonoBehaviour
         {
             CoinFontList[CoinFontIndex].transform.GetChild(i).gameObject.SetActive(true);
         }
-        for (int i = L + 1; i < 6; i++)
+        for (int i = digitCount + 1; i < 6; i++)
         {
             CoinFontList[CoinFontIndex].transform.GetChild(i).gameObject.SetActive(false);
         }
-        int _00001 = 0;int _0001 = 0;int _001 = 0;int _01 = 0;int _1 = 0;
+        int ones = 0;int tens = 0;int hundreds = 0;int thousands = 0;int tenThousands = 0;
         string Stringtemp = string.Empty;
-        switch (L)
+        switch (digitCount)
         {
             case 1:
                 CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + Damage;
                 break;
             case 2:
-                _0001 = Damage / 10;
-                _00001 = Damage - (_0001 * 10);
+                tens = Damage / 10;
+                ones = Damage - (tens * 10);
 
-                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _0001;
-                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _00001;
+                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + tens;
+                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + ones;
                 break;
             case 3:
-                _001 = Damage / 100;
-                _0001 = (Damage - _001 * 100) / 10;
-                _00001 = Damage - _001 * 100 - _0001 * 10;
+                hundreds = Damage / 100;
+                tens = (Damage - hundreds * 100) / 10;
+                ones = Damage - hundreds * 100 - tens * 10;
 
-                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _001;
-                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _0001;
-                CoinFontList[CoinFontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _00001;
+                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + hundreds;
+                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + tens;
+                CoinFontList[CoinFontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + ones;
                 break;
             case 4:
-                _01 = Damage / 1000;
-                _001 = (Damage - _01 * 1000) / 100;
-                _0001 = (Damage - _01 * 1000 - _001 * 100) / 10;
-                _00001 = Damage - _01 * 1000 - _001 * 100 - _0001 * 10;
+                thousands = Damage / 1000;
+                hundreds = (Damage - thousands * 1000) / 100;
+                tens = (Damage - thousands * 1000 - hundreds * 100) / 10;
+                ones = Damage - thousands * 1000 - hundreds * 100 - tens * 10;
 
-                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _01;
-                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _001;
-                CoinFontList[CoinFontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _0001;
-                CoinFontList[CoinFontIndex].transform.GetChild(4).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _00001;
+                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + thousands;
+                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + hundreds;
+                CoinFontList[CoinFontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + tens;
+                CoinFontList[CoinFontIndex].transform.GetChild(4).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + ones;
                 break;
             case 5:
-                _1 = Damage / 10000;
-                _01 = Damage % 10000 / 1000;
-                _001 = Damage % 10000 % 1000 / 100;
-                _0001 = Damage % 10000 % 1000 % 100 / 10;
-                _00001 = Damage % 10000 % 1000 % 100 % 10;
+                tenThousands = Damage / 10000;
+                thousands = Damage % 10000 / 1000;
+                hundreds = Damage % 10000 % 1000 / 100;
+                tens = Damage % 10000 % 1000 % 100 / 10;
+                ones = Damage % 10000 % 1000 % 100 % 10;
 
-                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _1;
-                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _01;
-                CoinFontList[CoinFontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _001;
-                CoinFontList[CoinFontIndex].transform.GetChild(4).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _0001;
-                CoinFontList[CoinFontIndex].transform.GetChild(5).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + _00001;
+                CoinFontList[CoinFontIndex].transform.GetChild(1).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + tenThousands;
+                CoinFontList[CoinFontIndex].transform.GetChild(2).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + thousands;
+                CoinFontList[CoinFontIndex].transform.GetChild(3).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + hundreds;
+                CoinFontList[CoinFontIndex].transform.GetChild(4).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + tens;
+                CoinFontList[CoinFontIndex].transform.GetChild(5).GetComponent<UISprite>().spriteName = Stringtemp + string.Empty + ones;
                 break;
         }
 
@@ -1723,23 +1721,23 @@ public class MySpaceManagerSc : MonoBehaviour
         sMydata = UserData.MySpaceList[MyDataIndex];
         if (sMydata.Build == 0)
         {
-            int o = 0;
-            int ch = 0;
+            int SlotItemCount = 0;
+            int CheckCount = 0;
             for (int i = 0; i < sMydata.data[sMydata.BuildPhase].item.Count; i++)
             {
-                o += sMydata.data[sMydata.BuildPhase].item[i].Item_Count;
+                SlotItemCount += sMydata.data[sMydata.BuildPhase].item[i].Item_Count;
                 if (UserData.GetItem(sMydata.data[sMydata.BuildPhase].item[i].Item_ID).Count <= sMydata.data[sMydata.BuildPhase].item[i].Item_Count)
                 {
-                    ch += UserData.GetItem(sMydata.data[sMydata.BuildPhase].item[i].Item_ID).Count;
+                    CheckCount += UserData.GetItem(sMydata.data[sMydata.BuildPhase].item[i].Item_ID).Count;
                 }
                 else
                 {
-                    ch += sMydata.data[sMydata.BuildPhase].item[i].Item_Count;
+                    CheckCount += sMydata.data[sMydata.BuildPhase].item[i].Item_Count;
                 }
             }
 
             int Price = sMydata.data[sMydata.BuildPhase].CollectCompletePrice -
-                (int)(sMydata.data[sMydata.BuildPhase].CollectCompletePrice * ((float)ch / (float)o));
+                (int)(sMydata.data[sMydata.BuildPhase].CollectCompletePrice * ((float)CheckCount / (float)SlotItemCount));
 
             if (Price > 0)
             {
