@@ -1028,16 +1028,16 @@ public class DataManager : MonoBehaviour {
 
 
 
-            int count11 = 0;
-            int count22 = 0;
-            int count33 = 0;
-            int count4 = 0;
+            int count7008 = 0;
+            int count7009 = 0;
+            int count7010 = 0;
+            int count7011 = 0;
                 for (int i = 0; i < UserData.PromoteItemList.Count; i++)
                 {
                     if (UserData.PromoteItemList[i].ID == 7008)
                     {
-                        count11++;
-                        if (count11 == 2)
+                        count7008++;
+                        if (count7008 == 2)
                         {
                             UserData.PromoteItemList[i].ID = 70012;
                         }
@@ -1045,8 +1045,8 @@ public class DataManager : MonoBehaviour {
 
                     if (UserData.PromoteItemList[i].ID == 7009)
                     {
-                        count22++;
-                        if (count22 == 2)
+                        count7009++;
+                        if (count7009 == 2)
                         {
                             UserData.PromoteItemList[i].ID = 70013;
                         }
@@ -1054,8 +1054,8 @@ public class DataManager : MonoBehaviour {
 
                     if (UserData.PromoteItemList[i].ID == 7010)
                     {
-                        count33++;
-                        if (count33 == 2)
+                        count7010++;
+                        if (count7010 == 2)
                         {
                             UserData.PromoteItemList[i].ID = 70014;
                         }
@@ -1063,8 +1063,8 @@ public class DataManager : MonoBehaviour {
 
                     if (UserData.PromoteItemList[i].ID == 7011)
                     {
-                        count4++;
-                        if (count4 == 2)
+                        count7011++;
+                        if (count7011 == 2)
                         {
                             UserData.PromoteItemList[i].ID = 70015;
                         }
@@ -1303,17 +1303,17 @@ public class DataManager : MonoBehaviour {
 
     public static void PromoteBoxBuy(int BoxID)
     {
-        bool isHave = true;
+        bool isNew = true;
         for (int i = 0; i < UserData.bLevel.Count; i++)
         {
             if(UserData.bLevel[i].BoxID == BoxID)
             {
-                isHave = false;
+                isNew = false;
                 break;
             }
         }
 
-        if (isHave)
+        if (isNew)
         {
             // 소지중 없는 박스
             UserData.SaveBoxLevel bLevel = new UserData.SaveBoxLevel();
@@ -1548,11 +1548,11 @@ public class DataManager : MonoBehaviour {
             {
                 for (int i = 0; i < DataReader.Instance.BoxDataList.Count; i++)
                 {
-                    BoxData data2 = DataReader.Instance.BoxDataList[i];
+                    BoxData boxData = DataReader.Instance.BoxDataList[i];
                     bool isHave = false;
                     for (int j = 0; j < UserData.bInfoList.Count; j++)
                     {
-                        if (UserData.bInfoList[j].ID == data2.ID)
+                        if (UserData.bInfoList[j].ID == boxData.ID)
                         {
                             isHave = true;
                             break;
@@ -1562,8 +1562,8 @@ public class DataManager : MonoBehaviour {
                     if (!isHave)
                     {
                         UserData.SaveBoxInfo info = new UserData.SaveBoxInfo();
-                        info.ID = data2.ID;
-                        info.Name = data2.Name;
+                        info.ID = boxData.ID;
+                        info.Name = boxData.Name;
                         UserData.bInfoList.Add(info);
                     }
                 }
@@ -1578,8 +1578,6 @@ public class DataManager : MonoBehaviour {
 
     public static void FirstBoxInfoSave()
     {
-        MissionData mission = new MissionData();
-
         for (int i = 0; i < DataReader.Instance.BoxDataList.Count; i++)
         {
             BoxData data = DataReader.Instance.BoxDataList[i];
@@ -1642,8 +1640,6 @@ public class DataManager : MonoBehaviour {
 
     public static void FirstImplementInfoSave()
     {
-        MissionData mission = new MissionData();
-
         for (int i = 0; i < DataReader.Instance.ImplementDataList.Count; i++)
         {
             ImplementData data = DataReader.Instance.ImplementDataList[i];
@@ -1702,16 +1698,16 @@ public class DataManager : MonoBehaviour {
 
     public static void SaveEventBG(int ID)
     {
-        bool isHave = true;
+        bool isNew = true;
         for (int i = 0; i < UserData.EventBG.Count; i++)
         {
             if(UserData.EventBG[i].ID == ID)
             {
-                isHave = false;
+                isNew = false;
             }
         }
 
-        if (isHave)
+        if (isNew)
         {
             UserData.SaveEventBG dat = new UserData.SaveEventBG();
             dat.ID = ID;
@@ -1936,11 +1932,11 @@ public class DataManager : MonoBehaviour {
             {
                 for (int i = 0; i < UserData.MySpaceList.Count; i++)
                 {
-                    UserData.SaveMySpaceData re = UserData.MySpaceList[i];
+                    UserData.SaveMySpaceData mySpace = UserData.MySpaceList[i];
 
-                    for (int j = 0; j < re.data.Count; j++)
+                    for (int j = 0; j < mySpace.data.Count; j++)
                     {
-                        re.data[j] = DataReader.Instance.GetMySpaceData(re.data[j].ID);
+                        mySpace.data[j] = DataReader.Instance.GetMySpaceData(mySpace.data[j].ID);
                     }
                 } 
             }
@@ -1953,16 +1949,16 @@ public class DataManager : MonoBehaviour {
 
     public static void FirstMySpace()
     {
-        int check = 0;
+        int currentType = 0;
         UserData.MySpaceList = new List<UserData.SaveMySpaceData>();
 
         for (int i = 0; i < DataReader.Instance.MySpaceDataList.Count; i++)
         {
             MySpaceData data = DataReader.Instance.MySpaceDataList[i];
             UserData.SaveMySpaceData add = new UserData.SaveMySpaceData();
-            if (data.Type != check)
+            if (data.Type != currentType)
             {
-                check++;
+                currentType++;
                 add.EquipSlotItemID = new List<string>();
                 for (int j = 0; j < data.EquipItemCount; j++)
                 {
@@ -1972,9 +1968,9 @@ public class DataManager : MonoBehaviour {
                 UserData.MySpaceList.Add(add);
             }
 
-            if (data.Type == check)
+            if (data.Type == currentType)
             {
-                UserData.MySpaceList[check - 1].data.Add(data);
+                UserData.MySpaceList[currentType - 1].data.Add(data);
             }
         }
 
@@ -1999,7 +1995,7 @@ public class DataManager : MonoBehaviour {
             }
             else
             {
-                temp1 = temp1 * (int)temp4;
+                temp1 = temp1 * temp4;
             }
 
             myRoom.EquipSlotBgItemID = new List<string>();
