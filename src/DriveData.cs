@@ -80,11 +80,11 @@ public class DriveData : MonoBehaviour {
 
 		for(int i=0;i<UserData.RoomList.Count;++i)
 		{
-			UserData.SaveRoomData c = new UserData.SaveRoomData();
+			UserData.SaveRoomData roomData = new UserData.SaveRoomData();
 
-			c.ID 				= UserData.RoomList[i].ID;
-			c.Own				= UserData.RoomList[i].Own;
-			c.Items				= UserData.RoomList[i].Items;
+			roomData.ID 				= UserData.RoomList[i].ID;
+			roomData.Own				= UserData.RoomList[i].Own;
+			roomData.Items				= UserData.RoomList[i].Items;
 
 			for(int j=0;j<UserData.RoomList[i].RoomBG.Count;++j)
 			{
@@ -92,21 +92,21 @@ public class DriveData : MonoBehaviour {
 
 				eData.BGID 	= UserData.RoomList[i].RoomBG[j].BGID;
 
-				c.RoomBG.Add(eData);
+				roomData.RoomBG.Add(eData);
 			}
 
-			RoomList.Add(c);
+			RoomList.Add(roomData);
 		}
 		
 		for(int i=0;i<UserData.PromoteItemList.Count;++i)
 		{
-			UserData.SavePromoteItem	d = UserData.PromoteItemList[i];
+			UserData.SavePromoteItem	promoteItem = UserData.PromoteItemList[i];
 
-			d.ID 				= UserData.PromoteItemList[i].ID;
-			d.Type				= UserData.PromoteItemList[i].Type;
-			d.Name				= UserData.PromoteItemList[i].Name;
+			promoteItem.ID 				= UserData.PromoteItemList[i].ID;
+			promoteItem.Type				= UserData.PromoteItemList[i].Type;
+			promoteItem.Name				= UserData.PromoteItemList[i].Name;
 
-			PromoteItemList.Add(d);
+			PromoteItemList.Add(promoteItem);
 		}
 		
 		//==================================================================================================

@@ -80,7 +80,7 @@ public class MissionSc : MonoBehaviour {
 
 	void SetTopBtnUI()
 	{
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < (int)MISSION.END; i++)
 		{
 			if (mission == (MISSION)i)
 			{
@@ -119,7 +119,7 @@ public class MissionSc : MonoBehaviour {
 			if (UserData.Mission[0].OneDayMission[i].Type != 6)
 			{
 				MissionData.ONE_DAY_MISSION data = UserData.Mission[0].OneDayMission[i];
-				GameObject prefab = NGUITools.AddChild(OneDayScrollGrid.gameObject, MissionPrefab) as GameObject;
+				GameObject prefab = NGUITools.AddChild(OneDayScrollGrid.gameObject, MissionPrefab);
 				prefab.name = data.ID.ToString();
 				prefab.GetComponent<MissionPrefabSc>().OneDaySetInfo(data);
 				OneDayMissionList.Add(prefab);
@@ -165,7 +165,7 @@ public class MissionSc : MonoBehaviour {
 		for (int i = 0; i < UserData.Mission[0].FeatMission.Count; i++)
 		{
 			MissionData.FEAT_MISSION data = UserData.Mission[0].FeatMission[i];
-			GameObject prefab = NGUITools.AddChild(FeatScrollGrid.gameObject, MissionPrefab) as GameObject;
+			GameObject prefab = NGUITools.AddChild(FeatScrollGrid.gameObject, MissionPrefab);
 			prefab.name = data.Type + "_" + data.ID;
 			prefab.GetComponent<MissionPrefabSc>().FeatSetInfo(data);
 			FeatMissionList.Add(prefab);

@@ -463,18 +463,18 @@ public class MySpaceSc : MonoBehaviour
 	
 	public void BuyBtnClicked(GameObject _btnObj)
 	{
-		int j = 0;
+		int roomIndex = 0;
 		
 		for (int i=0; i<UserData.RoomList.Count; i++)
 		{
 			if (_btnObj.GetComponent<UIIndex>().ID == UserData.RoomList[i].ID)
 			{
-				j = i;
+				roomIndex = i;
 				break;
 			}
 		}
 		PopupControl.Instance.FrameBuyPopup();
-		FrameBuyPopupSc.Instance.SetFrameBuyPopup(j);
+		FrameBuyPopupSc.Instance.SetFrameBuyPopup(roomIndex);
 	}
 	
 	public void ItemDestroy(int _itemID, int _deleteType)

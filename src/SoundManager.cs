@@ -91,15 +91,15 @@ public class SoundManager : MonoBehaviour
                 UserData.SoundKey = 0;
         }
 
-        AudioSource S = null;
+        AudioSource audio = null;
         if (Sound_Object.GetComponent<AudioSource>() == null)
-            S = Sound_Object.AddComponent<AudioSource>();
+            audio = Sound_Object.AddComponent<AudioSource>();
         else
-            S = Sound_Object.GetComponent<AudioSource>();
-        S.clip = SoundGroup[(int)Type];
-        S.loop = true;
-        S.volume = UserData.SoundKey;
-        S.Play();
+            audio = Sound_Object.GetComponent<AudioSource>();
+        audio.clip = SoundGroup[(int)Type];
+        audio.loop = true;
+        audio.volume = UserData.SoundKey;
+        audio.Play();
     }
 
     public static GameObject SetEffectSource(string Name, SoundType Type, bool On, bool Save)
@@ -116,15 +116,15 @@ public class SoundManager : MonoBehaviour
         {
             Temp = new GameObject("Effect_Objcet");
 
-            AudioSource S = null;
+            AudioSource audio = null;
             if (Temp.GetComponent<AudioSource>() == null)
-                S = Temp.AddComponent<AudioSource>();
+                audio = Temp.AddComponent<AudioSource>();
             else
-                S = Temp.GetComponent<AudioSource>();
-            S.clip = SoundGroup[(int)Type];
-            S.loop = false;
-            S.volume = UserData.EffectKey;
-            S.playOnAwake = false;
+                audio = Temp.GetComponent<AudioSource>();
+            audio.clip = SoundGroup[(int)Type];
+            audio.loop = false;
+            audio.volume = UserData.EffectKey;
+            audio.playOnAwake = false;
         }
 
         return Temp;
@@ -162,9 +162,9 @@ public class SoundManager : MonoBehaviour
 
             obj.GetComponent<UIPlaySound>().enabled = true;
 
-            UIPlaySound p = obj.GetComponent<UIPlaySound>();
-            p.audioClip = SoundGroup[(int)Type];
-            p.volume = UserData.EffectKey;
+            UIPlaySound playSound = obj.GetComponent<UIPlaySound>();
+            playSound.audioClip = SoundGroup[(int)Type];
+            playSound.volume = UserData.EffectKey;
         }
         else
         {

@@ -604,12 +604,12 @@ public static class UserData
         #endregion
 
         {
-            SaveAttendance SaveData = Data.Attendance;
+            SaveAttendance attendance = Data.Attendance;
             
-            Attendance.Year = SaveData.Year;
-            Attendance.Month = SaveData.Month;
-            Attendance.Day = SaveData.Day;
-            Attendance.DayNum = SaveData.DayNum;
+            Attendance.Year = attendance.Year;
+            Attendance.Month = attendance.Month;
+            Attendance.Day = attendance.Day;
+            Attendance.DayNum = attendance.DayNum;
         }
 
         #region 유저가 가지고 있는 일꾼들
