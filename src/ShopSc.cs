@@ -127,38 +127,38 @@ public class ShopSc : MonoBehaviour
 	{//Event - TapBtn_Click 
 		SoundManager.EffectPlaySound(obj, SoundManager.SoundType.BTN_BASE);
 	
-		int BtnState = 0;
+		int tapIndex = 0;
 		if(obj.name == "Box")
-			BtnState = 0;
+			tapIndex = 0;
 		else if(obj.name == "Implement")
-			BtnState = 1;
+			tapIndex = 1;
 		else if(obj.name == "Etc")
-			BtnState = 2;
+			tapIndex = 2;
 		else if(obj.name == "Goods")
-			BtnState = 3;
+			tapIndex = 3;
 		
 		//Button Tap Check
-		if(this.BtnState == (BtnName)BtnState)
+		if(this.BtnState == (BtnName)tapIndex)
 			return;
 
 		//Reset CoinTapState
 		GameSceneScript.Instance.CoinTapState = GameSceneScript.CoinTapName.NONE;
 		
 		//Change Window
-		if(BtnState == 0)
+		if(tapIndex == 0)
 		{//Box, Promote Box
 			BoxType = BOXTYPE.BOX;
 			ShopBoxList();
 		}
-		else if(BtnState == 1)
+		else if(tapIndex == 1)
 		{//Implement
 			ShopImplementUI();
 		}
-		else if(BtnState == 2)
+		else if(tapIndex == 2)
 		{//Etc Item
 			ShopEtcItemUI();
 		}
-		else if(BtnState == 3)
+		else if(tapIndex == 3)
 		{//Coin(Shop-Goods)
 			GameSceneScript.Instance.CoinTapState = GameSceneScript.CoinTapName.BOX;
 			ShopCoinList();
@@ -423,7 +423,6 @@ public class ShopSc : MonoBehaviour
 	{//UI Text Setting
 		PromoteBoxData data = DataReader.Instance.GetPromoteBoxData(ID);
 		
-		int BoxIndex = data.BoxID - 1000;
 		obj.transform.FindChild("Item/ItemImg").GetComponent<UISprite>().spriteName = data.BoxImage;
 		int LV = 1;
 		for (int i = 0; i < UserData.bLevel.Count; i++) {
@@ -453,12 +452,12 @@ public class ShopSc : MonoBehaviour
 	public void PromoteBtnChange(GameObject obj, PromoteBoxData data)
 	{
 		GameObject btn = obj.transform.FindChild("Btn").gameObject;
-		int IsPossess = 0;
+		int IsEquip = 0;
 		if(data.BoxID == UserData.bLevel[UserData.PromoteBoxIndex].BoxID)
 		{//Equip Promote Box
-			IsPossess = 1;
+			IsEquip = 1;
 		}
-		if(IsPossess == 0)
+		if(IsEquip == 0)
 		{//Not Use
 			obj.transform.FindChild("Btn/" + data.ID).GetComponent<UISprite>().spriteName = "common_04";
 			obj.transform.FindChild("Btn/BtnLabel").GetComponent<UILabel>().text = "구매";
@@ -475,7 +474,7 @@ public class ShopSc : MonoBehaviour
 				}
 			}
 		}
-		else if(IsPossess == 1)
+		else if(IsEquip == 1)
 		{//Use (강화중)
 			//Btn Text Change
 			obj.transform.FindChild("Btn/" + data.ID).GetComponent<UISprite>().spriteName = "common_08";
@@ -855,14 +854,14 @@ public class ShopSc : MonoBehaviour
 
 		for(int i = 0; i < A_HeartDataList.Count; i++)
 		{
-			bool ExceptShop = true;
+			bool isNotBought = true;
 			for(int j = 0; j < UserData.BuyPackageList.Count; j++)
 			{
 				if(A_HeartDataList[i].ID == UserData.BuyPackageList[j].ID)
-					ExceptShop = false;
+					isNotBought = false;
 			}
 
-			if(ExceptShop)
+			if(isNotBought)
 			{
 				GameObject obj = NGUITools.AddChild(GoodsGrid.gameObject, A_HeratObject);
 				obj.SetActive(true);
@@ -965,16 +964,16 @@ public class ShopSc : MonoBehaviour
 	{
 		string GetText = string.Empty;
 		string[] ItemID = data.BonusItemID.Split(',');
-		int sc = 0;
+		int foundCount = 0;
 		for (int i = 0; i < ItemID.Length; i++) {
 			if(DataReader.Instance.GetShopData(int.Parse(ItemID[i])) != null)
 			{
-				if(sc == 0){
+				if(foundCount == 0){
 					GetText = "+" + DataReader.Instance.GetShopData(int.Parse(ItemID[i])).Name;	//하트석pX4 이런식
 				}else{
 					GetText += "\n+" + DataReader.Instance.GetShopData(int.Parse(ItemID[i])).Name;
 				}
-				sc++;
+				foundCount++;
 			}
 		}
 		return GetText;
