@@ -1,4 +1,4 @@
-// The side bar's screens: Promote (J20), Part-timers (J21), Missions (J22).
+// The side bar's screens: Promote, Part-timers, Missions.
 public class ScreenTests
 {
 	const string Ok = "tap PopupControl/POPUP_ROUTE/JobBuyPopup/OkBtn";

@@ -1,4 +1,4 @@
-// The tool and extra box slots, the auto items, the hand upgrade and the side menu (J8-J12).
+// The tool and extra box slots, the auto items, the hand upgrade and the side menu.
 public class SlotTests
 {
 	const string Back = "tap SideBarSc/BackBtn";
