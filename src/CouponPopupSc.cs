@@ -57,17 +57,17 @@ public class CouponPopupSc : MonoBehaviour {
 
 	private void GetItem()
 	{
-		string text = CodeInput.value;
+		string code = CodeInput.value;
 
 		// The check runs again in each branch. A result outside 1 to 3 shows nothing but still
 		// clears the input.
-		if(DataManager.CouponUse(text, false) == 1){ // 사용가능 고오급 쿠폰
-			DataManager.CouponUse(text, true);
+		if(DataManager.CouponUse(code, false) == 1){ // 사용가능 고오급 쿠폰
+			DataManager.CouponUse(code, true);
 			GetItemPopup.SetActive(true);
 			ResultLael.gameObject.SetActive(false);
-			GetItemPopupSetInfo(text);
+			GetItemPopupSetInfo(code);
 		}
-		else if(DataManager.CouponUse(text, false) == 2){ // 이미 사용 쿠폰
+		else if(DataManager.CouponUse(code, false) == 2){ // 이미 사용 쿠폰
 			Debug.Log("Coupon Use!!");
 			ResultLael.text = "사용한 쿠폰 코드 입니다.";
 			ResultLael.gameObject.SetActive(true);
@@ -76,7 +76,7 @@ public class CouponPopupSc : MonoBehaviour {
 			ResultLael.GetComponent<TweenAlpha>().ResetToBeginning();
 			ResultLael.GetComponent<TweenAlpha>().Play(true);
 		}
-		else if(DataManager.CouponUse(text, false) == 3){ // 없는 쿠폰
+		else if(DataManager.CouponUse(code, false) == 3){ // 없는 쿠폰
 			Debug.Log("Coupon Nothing!!");
 			ResultLael.text = "없는 쿠폰 코드 입니다.";
 			ResultLael.gameObject.SetActive(true);
@@ -91,7 +91,7 @@ public class CouponPopupSc : MonoBehaviour {
 
 	void GetItemPopupSetInfo(string code)
 	{
-		// The reward is granted here, after CouponUse(text, true). Types other than 1 to 4
+		// The reward is granted here, after CouponUse(code, true). Types other than 1 to 4
 		// leave the image and label from the last reward.
 		CouponData data = DataReader.Instance.GetCouponData(code);
 		//1 : 무기, 2 : 기타, 3 : 배경, 4 : 아이템

@@ -429,8 +429,8 @@ public class JobSc : MonoBehaviour {
 	}
 	
 	private void JobGetBox( GameObject obj ){
-		int ListIndex = obj.GetComponent<UIIndex>().ID;
-		UserData.SaveJob job = UserData.GetSaveJobData( ListIndex );
+		int jobID = obj.GetComponent<UIIndex>().ID;
+		UserData.SaveJob job = UserData.GetSaveJobData( jobID );
 
 		if( job.Employ ){
 			int getBox = DataManager.JobGetBox( job );

@@ -165,11 +165,11 @@ public class MagicSc : MonoBehaviour
         }
 
         //일반 10회 뽑기
-        int VALUE = 1;
+        int drawCount = 1;
         if (type == TYPE.TEN_BOX || type == TYPE.TEN_A_HEART)
-            VALUE = 10;
+            drawCount = 10;
 
-        for (int j = 0; j < VALUE; j++ )
+        for (int j = 0; j < drawCount; j++ )
         {
             //아이템 셋 중 한개 선택
             int random = UnityEngine.Random.Range(0, gaData.Count);

@@ -23,8 +23,6 @@ public class MissionPrefabSc : MonoBehaviour {
 	MissionData.FEAT_MISSION FeatMission;
 	MissionData.INDEMNIFY indemnify;
 
-	int i = 0;
-
 	void Start () 
 	{
 	
@@ -175,7 +173,7 @@ public class MissionPrefabSc : MonoBehaviour {
 		}
 	}
 
-	void SetBtnUI(GameObject btn, Transform icon,UILabel label, MissionData.INDEMNIFY indemnify)
+	void SetBtnUI(GameObject btn, Transform icon,UILabel countLabel, MissionData.INDEMNIFY indemnify)
 	{
 		UISprite back = btn.transform.FindChild("BtnBG").GetComponent<UISprite>();
 		Transform LabelOn = btn.transform.FindChild("OnLabel");
@@ -201,9 +199,9 @@ public class MissionPrefabSc : MonoBehaviour {
 			{
 				icon.gameObject.SetActive(true);
 			}
-			if (label != null)
+			if (countLabel != null)
 			{
-				label.gameObject.SetActive(true);
+				countLabel.gameObject.SetActive(true);
 			}
 			Complete.SetActive(false);
 		}
@@ -232,9 +230,9 @@ public class MissionPrefabSc : MonoBehaviour {
             {
                 icon.gameObject.SetActive(true);
             }
-            if (label != null)
+            if (countLabel != null)
             {
-                label.gameObject.SetActive(true);
+                countLabel.gameObject.SetActive(true);
             }
             Complete.SetActive(false);
 		}

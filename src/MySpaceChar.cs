@@ -21,19 +21,19 @@ public class MySpaceChar : MonoBehaviour {
 
 	public IEnumerator AniPlay()
 	{
-		int num = 1;
-		Image.spriteName = "man_silhouette_0" + num;
+		int frame = 1;
+		Image.spriteName = "man_silhouette_0" + frame;
 		while (true)
 		{
 			if (AniState == ANISTATE.PLAY)
 			{
-				num ++;
-				if (num >= 4)
+				frame ++;
+				if (frame >= 4)
 				{
-					num = 1;
+					frame = 1;
 				}
 				yield return new WaitForSeconds(0.2f);
-				Image.spriteName = "man_silhouette_0" + num;
+				Image.spriteName = "man_silhouette_0" + frame;
 			}
 			if (AniState == ANISTATE.END)
 			{

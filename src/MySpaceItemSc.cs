@@ -231,15 +231,15 @@ public class MySpaceItemSc : MonoBehaviour
         {
             if (spaceListSelectItem == null && GetListID() == "0")
             {
-                string strItemCheck = selectItem.name;
+                string itemID = selectItem.name;
 
                 // data 갯수 하나 줄림.
-                UserData.DeleteItem(int.Parse(strItemCheck), 1);
+                UserData.DeleteItem(int.Parse(itemID), 1);
 
-                AddEquipSlotItemID(strItemCheck);
+                AddEquipSlotItemID(itemID);
                 MissionManager.OneDayMissionCheck(5, true);
 
-                ItemData idata = DataReader.Instance.GetItemData(int.Parse(strItemCheck));
+                ItemData idata = DataReader.Instance.GetItemData(int.Parse(itemID));
                 if (idata.Type == 1)
                     SetInfo(msData.EquipSlotItemID[Index]);
                 else if (idata.Type == 2)
@@ -282,17 +282,17 @@ public class MySpaceItemSc : MonoBehaviour
                 {
                     if (spaceListSelectItem.GetComponent<MySpaceItemSc>().Index != this.Index)
                     {
-                        string strItemCheck = spaceListSelectItem.GetComponent<MySpaceItemSc>().GetID();
+                        string itemID = spaceListSelectItem.GetComponent<MySpaceItemSc>().GetID();
 
-                        ItemData idata = DataReader.Instance.GetItemData(int.Parse(strItemCheck));
+                        ItemData idata = DataReader.Instance.GetItemData(int.Parse(itemID));
 
-                        AddEquipSlotItemID(strItemCheck);
+                        AddEquipSlotItemID(itemID);
 
                         if (idata.Type == 1)
                             SetInfo(msData.EquipSlotItemID[Index]);
                         else if (idata.Type == 2)
                             SetInfo(msData.EquipSlotBgItemID[Index]);
-                        spaceListSelectItem.GetComponent<MySpaceItemSc>().DestroyEquipSlotItemID(spaceListSelectItem.GetComponent<MySpaceItemSc>().GetListIndexID(strItemCheck));
+                        spaceListSelectItem.GetComponent<MySpaceItemSc>().DestroyEquipSlotItemID(spaceListSelectItem.GetComponent<MySpaceItemSc>().GetListIndexID(itemID));
                     }
                 }
 

@@ -297,7 +297,7 @@ public class PromoteSc : MonoBehaviour
 
     private void SetStatInfo()
     {
-        BoxLevelData b = DataReader.Instance.GetBoxLevelData(UserData.bLevel[UserData.PromoteBoxIndex].BoxLevel, UserData.bLevel[UserData.PromoteBoxIndex].BoxID);
+        BoxLevelData levelData = DataReader.Instance.GetBoxLevelData(UserData.bLevel[UserData.PromoteBoxIndex].BoxLevel, UserData.bLevel[UserData.PromoteBoxIndex].BoxID);
         BoxData box = DataReader.Instance.GetBoxData(UserData.bLevel[UserData.PromoteBoxIndex].BoxID);
 
         float BoxCount = 0.0f;
@@ -306,10 +306,10 @@ public class PromoteSc : MonoBehaviour
 
         for(int i = 0; i < UserData.bLevel.Count; i++)
         {
-            BoxLevelData wb = DataReader.Instance.GetBoxLevelData(UserData.bLevel[i].BoxLevel, UserData.bLevel[i].BoxID);
-            BoxCount += wb.BoxTouchCount;
-            WeaponCount += wb.WeaponTouchCount;
-            FeverCount += wb.FeverCritical;
+            BoxLevelData ownedLevelData = DataReader.Instance.GetBoxLevelData(UserData.bLevel[i].BoxLevel, UserData.bLevel[i].BoxID);
+            BoxCount += ownedLevelData.BoxTouchCount;
+            WeaponCount += ownedLevelData.WeaponTouchCount;
+            FeverCount += ownedLevelData.FeverCritical;
         }
         
         Info.transform.FindChild("NameLabel").GetComponent<UILabel>().text = box.Name;
@@ -320,11 +320,11 @@ public class PromoteSc : MonoBehaviour
 
         if (UserData.bLevel[UserData.PromoteBoxIndex].BoxLevel + 1 <= 40)
         {
-            BoxLevelData nb = DataReader.Instance.GetBoxLevelData(UserData.bLevel[UserData.PromoteBoxIndex].BoxLevel + 1, UserData.bLevel[UserData.PromoteBoxIndex].BoxID);
+            BoxLevelData nextLevelData = DataReader.Instance.GetBoxLevelData(UserData.bLevel[UserData.PromoteBoxIndex].BoxLevel + 1, UserData.bLevel[UserData.PromoteBoxIndex].BoxID);
             Info.transform.FindChild("NextInfo/LvLabel").GetComponent<UILabel>().text = "Lv." + (UserData.bLevel[UserData.PromoteBoxIndex].BoxLevel + 1);
-            Info.transform.FindChild("NextInfo/bTouchCount").GetComponent<UILabel>().text = (nb.BoxTouchCount - b.BoxTouchCount).ToString("F2") + "%";
-            Info.transform.FindChild("NextInfo/wTouchCount").GetComponent<UILabel>().text = (nb.WeaponTouchCount - b.WeaponTouchCount).ToString("F2") + "%";
-            Info.transform.FindChild("NextInfo/FeverCount").GetComponent<UILabel>().text = (nb.FeverCritical - b.FeverCritical).ToString("F2") + "%";
+            Info.transform.FindChild("NextInfo/bTouchCount").GetComponent<UILabel>().text = (nextLevelData.BoxTouchCount - levelData.BoxTouchCount).ToString("F2") + "%";
+            Info.transform.FindChild("NextInfo/wTouchCount").GetComponent<UILabel>().text = (nextLevelData.WeaponTouchCount - levelData.WeaponTouchCount).ToString("F2") + "%";
+            Info.transform.FindChild("NextInfo/FeverCount").GetComponent<UILabel>().text = (nextLevelData.FeverCritical - levelData.FeverCritical).ToString("F2") + "%";
         }
         else
         {
@@ -393,16 +393,16 @@ public class PromoteSc : MonoBehaviour
     {
         for (int i = 0; i < UserData.PromoteItemList.Count; i++)
         {
-            PromoteItemData wb = DataReader.Instance.GetPromoteItemData(UserData.PromoteItemList[i].ID);
+            PromoteItemData itemData = DataReader.Instance.GetPromoteItemData(UserData.PromoteItemList[i].ID);
             GameObject bnObj = NGUITools.AddChild(BoxItemGrid.gameObject, BoxItem);
-            bnObj.name = wb.ID.ToString();
+            bnObj.name = itemData.ID.ToString();
 
             if (UserData.PromoteItemList.Count <= 5)
                 bnObj.GetComponent<UIDragScrollView>().enabled = false;
             else
                 bnObj.GetComponent<UIDragScrollView>().scrollView = BoxItemSV;
 
-            SetBoxItemUI(bnObj, wb);
+            SetBoxItemUI(bnObj, itemData);
 
             UIEventListener.Get(bnObj).onClick = BoxItemSelect;
             BoxItemList.Add(bnObj);
@@ -433,9 +433,9 @@ public class PromoteSc : MonoBehaviour
     {
         for (int i = 0; i < UserData.PromoteItemList.Count; i++)
         {
-            PromoteItemData wb = DataReader.Instance.GetPromoteItemData(UserData.PromoteItemList[i].ID);
+            PromoteItemData itemData = DataReader.Instance.GetPromoteItemData(UserData.PromoteItemList[i].ID);
          
-            SetBoxItemUI(BoxItemList[i], wb);
+            SetBoxItemUI(BoxItemList[i], itemData);
         }
 
         BoxItemGrid.repositionNow = true;
@@ -524,10 +524,10 @@ public class PromoteSc : MonoBehaviour
             // 장비창에 선택창을 이펙트표시.
             if (SelectBoxItem != null)
             {
-                PromoteItemData wb = DataReader.Instance.GetPromoteItemData(SelectBoxItem.GetComponent<PromoteItemPrefabSc>().ID);
+                PromoteItemData itemData = DataReader.Instance.GetPromoteItemData(SelectBoxItem.GetComponent<PromoteItemPrefabSc>().ID);
                 for (int i = 0; i < GameSceneScript.Instance.PromoteEquipSlotList.Length; i++)
                 {
-                    if (GameSceneScript.Instance.PromoteEquipSlotList[i].GetComponent<PromoteItemSlotSc>().Type == wb.Type)
+                    if (GameSceneScript.Instance.PromoteEquipSlotList[i].GetComponent<PromoteItemSlotSc>().Type == itemData.Type)
                         GameSceneScript.Instance.PromoteEquipSlotList[i].transform.FindChild("Select").gameObject.SetActive(true);
                     else
                         GameSceneScript.Instance.PromoteEquipSlotList[i].transform.FindChild("Select").gameObject.SetActive(false);
@@ -553,9 +553,9 @@ public class PromoteSc : MonoBehaviour
         }
         else
         {
-            PromoteItemData wb = DataReader.Instance.GetPromoteItemData(SelectBoxItem.GetComponent<PromoteItemPrefabSc>().ID);
+            PromoteItemData itemData = DataReader.Instance.GetPromoteItemData(SelectBoxItem.GetComponent<PromoteItemPrefabSc>().ID);
 
-            obj.GetComponent<PromoteItemSlotSc>().UISetInfo(wb);
+            obj.GetComponent<PromoteItemSlotSc>().UISetInfo(itemData);
             ReSetInfo();
         }
     }

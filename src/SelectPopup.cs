@@ -26,7 +26,7 @@ public class SelectPopup : MonoBehaviour {
 			// the scene.
 			if(_Instance == null)
 			{
-				_Instance = (SelectPopup) FindObjectOfType(typeof(SelectPopup)) as SelectPopup;
+				_Instance = FindObjectOfType(typeof(SelectPopup)) as SelectPopup;
 			}
 			return _Instance;
 		}
